@@ -213,10 +213,10 @@ namespace VizBin {
           imgBox.Refresh();
         }
         io_scaling_label.Text = o_controller.getScale();
-        // The hex window is refreshed with the same direction value as the image.
-        this.updateHexForm(ve_denum);
+        // getImage has already moved to the drawn chunk, so the hex window shows it at CENTER.
+        this.updateHexForm(DirectionalEnum.CENTER);
         io_chunk_lbl.Text = o_controller.getOffsetDisplayString();
-        io_info_lbl.Text = "Magic Search Results: "+ System.Environment.NewLine + "N/A";
+        io_info_lbl.Text = o_controller.getMagicSearchResults();
         enableUI();
       }
     }

@@ -348,12 +348,13 @@ namespace binviz
 			Image lo_image = null;
 			// Moving past any edge leaves the cursor where it is. The cursor keeps its new
 			// position, so later hex, offset and search calls use the moved cell.
+			// Up and down also stay put where that row has no cell in the current column.
 			switch (ve_direction)
 			{
 				case DirectionalEnum.CENTER:
 					break;
 				case DirectionalEnum.DOWN:
-					if (!((IO_TABLE.getRowCount() - 1) <= in_row))
+					if (!((IO_TABLE.getRowCount() - 1) <= in_row) && null != IO_TABLE.getCell(in_row + 1, in_col))
 					{
 						in_row += 1;
 					}
@@ -373,7 +374,7 @@ namespace binviz
 					}
 					break;
 				case DirectionalEnum.UP:
-					if (0 < in_row)
+					if (0 < in_row && null != IO_TABLE.getCell(in_row - 1, in_col))
 					{
 						in_row -= 1;
 					}

@@ -93,7 +93,7 @@ namespace binviz
 
             //Adjust the size of the file. (just in case it's smaller than vn_height.)
             if (n_y + 1 < vn_height)
-                xo_image = new Bitmap(xo_image, vn_width, n_y + 1);
+                xo_image = xo_image.Clone(new Rectangle(0, 0, vn_width, n_y + 1), xo_image.PixelFormat);
             return xo_image;
         }
 

@@ -118,19 +118,19 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
         }
     }
 
-    // Crops the bitmap to the rows actually used. Clamping to 1 keeps the Bitmap dimensions
-    // positive.
+    // Crops the bitmap to the rows actually used, 4 pixels for each row of codes. Clamping to 1
+    // keeps the Bitmap dimensions positive.
     if (y_pixels < height)
     {
-        y_pixels = y_pixels < 1 ? 1 : y_pixels;
+        y_pixels = y_pixels < 1 ? 1 : y_pixels + 4;
         if (y_pixels == 1 && x_pixels < width)
         {
-            x_pixels = x_pixels < 1 ? 1 : x_pixels;
-            vo_bmp = new Bitmap(vo_bmp, x_pixels, y_pixels);
+            x_pixels = x_pixels < 1 ? 1 : x_pixels + 1;
+            vo_bmp = vo_bmp.Clone(new Rectangle(0, 0, x_pixels, y_pixels), vo_bmp.PixelFormat);
         }
         else
         {
-            vo_bmp = new Bitmap(vo_bmp, width, y_pixels);
+            vo_bmp = vo_bmp.Clone(new Rectangle(0, 0, width, y_pixels), vo_bmp.PixelFormat);
         }
     }
 

@@ -166,13 +166,14 @@ namespace binviz
                     imgBox.Image = image;
                     imgBox.Refresh();
                 }
-                updateHexForm(ve_denum);
+                // getImage has already moved to the drawn chunk, so the hex view shows it at CENTER.
+                updateHexForm(DirectionalEnum.CENTER);
                 io_chunk_lbl.Text = o_controller.getOffsetDisplayString();
                 String mResults = o_controller.getMagicSearchResults();
-                Label resultLbl = new Label();
-                resultLbl.Text = mResults;
-                // A new Label is added to the panel on every update and none are removed.
-                displayPanel.Panel2.Controls.Add(resultLbl);
+                // One Label in the empty lower half of the detail panel, reused on every update.
+                if (detailPanel.Panel2.Controls.Count == 0)
+                    detailPanel.Panel2.Controls.Add(new Label { Dock = DockStyle.Fill });
+                detailPanel.Panel2.Controls[0].Text = mResults;
                 enableUI();
             }
         }
@@ -181,9 +182,28 @@ namespace binviz
         {
             if (o_controller.isInputFileSet())
             {
-                // The hex text uses the same direction as the picture so both show the same chunk.
                 String[] s_hex_false = o_controller.getHex(ve_denum);
                 o_hexform.setText(s_hex_false);
+            }
+        }
+
+        /// <summary>
+        /// Writes the section picture shown in imgBox to a file the user picks, in the format
+        /// chosen under Image Format. Nothing is written when the overwrite question is refused.
+        /// </summary>
+        private void saveImageToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (imgBox.Image != null)
+            {
+                String vs_filename = Controller.getFileNameFromUser(false);
+                if (vs_filename != null)
+                {
+                    using (FileStream lo_fs = Controller.getRWFileStream(vs_filename))
+                    {
+                        if (lo_fs != null)
+                            imgBox.Image.Save(lo_fs, xo_names2formats[xo_format_select.SelectedItem.ToString()]);
+                    }
+                }
             }
         }
 
@@ -338,6 +358,7 @@ namespace binviz
             this.saveImageToolStripMenuItem.Name = "saveImageToolStripMenuItem";
             this.saveImageToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.saveImageToolStripMenuItem.Text = "Save Image...";
+            this.saveImageToolStripMenuItem.Click += new System.EventHandler(this.saveImageToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 

@@ -47,9 +47,9 @@ namespace binviz
             // Add remaining bytes on their own row
             if (start_cntr < vl_total_bytes)
             {
-                // The leftover row is keyed sqrer + 1, not sqrer, so row key sqrer stays absent
-                // and the keys are not contiguous.
-                int n_row_cntr = sqrer + 1;
+                // The leftover row is keyed sqrer, right below the square, so the row keys stay
+                // contiguous.
+                int n_row_cntr = sqrer;
                 long l_rem_bytes = vl_total_bytes - start_cntr;
                 rem = l_rem_bytes % vl_read_length;
                 // Leftover chunk count rounded up; 9 leftover bytes in 4-byte chunks gives 3
@@ -90,8 +90,6 @@ namespace binviz
                 throw new ArgumentException("Row cannot be less than 0");
             if (vn_col < 0)
                 throw new ArgumentException("Col cannot be less than 0");
-            // Compares against the number of rows, not the highest key, because the leftover row
-            // sits one key beyond the square.
             if (vn_row > IO_MAP.Count)
                 throw new ArgumentException("Row is greater than highest row number");
             OffsetStruct o = null;

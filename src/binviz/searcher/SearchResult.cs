@@ -28,6 +28,12 @@ namespace binviz.searcher
             is_result = vs_result;
         }
 
+        public override String ToString()
+        {
+            // Example: result " PDF document" at offset 0 gives " PDF document at: 0".
+            return is_result + " at: " + il_offset;
+        }
+
         private String getResult()
         {
             return is_result;
