@@ -159,6 +159,19 @@ namespace Tests
             o_form.Dispose();
         }
 
+        [Fact]
+        public void ASmallerFileLoadedAfterAMoveOpensAtItsFirstSection()
+        {
+            MainForm o_form = loadWindow(counting(630));
+            call(o_form, "updateImage", DirectionalEnum.RIGHT);
+            call(o_form, "updateImage", DirectionalEnum.DOWN);
+            // 140 bytes make one section and a row of one below: no section at row 1, column 1.
+            loadFile(o_form, write(counting(140).Select(b => (byte)(b + 16)).ToArray()));
+            Assert.Equal("Bytes: 0 to 70", control<Label>(o_form, "io_chunk_lbl").Text);
+            Assert.StartsWith("10 11 12 ", field<HexForm>(o_form, "o_hexform").Controls[0].Text);
+            o_form.Dispose();
+        }
+
         /// <summary>
         /// Saves through File > Save Image..., answering the file dialog with the path.
         /// </summary>

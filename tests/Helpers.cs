@@ -60,6 +60,17 @@ namespace Tests
         }
 
         /// <summary>
+        /// Loads a file through File > Load File..., then answers the dialogs that follow.
+        /// </summary>
+        internal static void loadFile(Form vo_form, string vs_path, params Action<Form>[] vao_more)
+        {
+            using (answerDialogs(new[] { choosePath(vs_path, "Open") }.Concat(vao_more).ToArray()))
+            {
+                clickMenu(vo_form, "File", "Load File...");
+            }
+        }
+
+        /// <summary>
         /// Types a path into a file dialog's name box and presses its accept button.
         /// </summary>
         internal static Action<Form> choosePath(string vs_path, string vs_button)

@@ -53,6 +53,21 @@ namespace Tests
                 Assert.False(o_controller.setInputFilename(write(new byte[0])));
             }
             Assert.True(b_asked);
+            Assert.False(o_controller.isInputFileSet());
+        }
+
+        [Fact]
+        public void ARefusedEmptyFileLeavesThePreviousFileAndChunk()
+        {
+            MainForm o_form = loadWindow(counting(900));
+            call(o_form, "updateImage", DirectionalEnum.RIGHT);
+            loadFile(o_form, write(new byte[0]), d => clickButton(d, "OK"));
+            Label o_chunk = control<Label>(o_form, "io_chunk_lbl");
+            control<ComboBox>(o_form, "xo_processors_select").SelectedItem = "Entropy";
+            Assert.Equal("Bytes: 100 to 200 of 900", o_chunk.Text);
+            call(o_form, "updateImage", DirectionalEnum.LEFT);
+            Assert.Equal("Bytes: 0 to 100 of 900", o_chunk.Text);
+            o_form.Dispose();
         }
 
         [Fact]
@@ -147,6 +162,13 @@ namespace Tests
             call(o_form, "updateImage", DirectionalEnum.RIGHT);
             Assert.Equal("Magic Search Results:\nNo Results for Current byte chunk", o_info.Text);
             o_form.Dispose();
+        }
+
+        [Fact]
+        public void ASignatureEndingOnTheLastByteOfTheChunkIsListed()
+        {
+            Controller o_controller = load(Encoding.ASCII.GetBytes("%PDF- then a picture: GIF8"));
+            Assert.EndsWith("\nINFO: GIF image data at: 22", o_controller.getMagicSearchResults());
         }
 
         [Fact]

@@ -67,11 +67,15 @@ namespace VizBin
             {
                 if (Controller.isFileExists(vs_filename))
                 {
+                    String ls_previous = this.is_input_file;
+                    int ln_row = this.in_row, ln_col = this.in_col;
                     this.is_input_file = vs_filename;
                     // The position is reset before the table is rebuilt, so a new file always
-                    // opens at its first chunk.
+                    // opens at its first chunk. A refused file restores the previous file and
+                    // position.
                     this.in_col = (this.in_row = 0);
                     flag = this.initTable();
+                    if (!flag) { this.is_input_file = ls_previous; this.in_row = ln_row; this.in_col = ln_col; }
                 }
                 else
                 {

@@ -72,6 +72,8 @@ namespace binviz
 			if (isFileExists(vs_filename))
 			{
 				this.is_input_file = vs_filename;
+				// A new file always opens at its first section.
+				this.in_row = this.in_col = 0;
 				this.initTable();
 				lb_return = true;
 			}

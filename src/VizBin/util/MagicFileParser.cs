@@ -254,9 +254,9 @@ namespace VizBin.util
             ICollection<SearchResult> xo_ret = new LinkedList<SearchResult>();
             foreach (var n_init in xo_init_results)
             {
-                // The test is strict, so a match that ends exactly on the last byte of the buffer
-                // is skipped. For example, 4 bytes at offset 6 in a 10-byte buffer do not qualify.
-                var b_is_good = (n_init + vab_bytes_to_find.Length) < vab_bytes_to_search.Length;
+                // The test is inclusive, so a match may end exactly on the last byte of the buffer.
+                // For example, 4 bytes at offset 6 in a 10-byte buffer qualify.
+                var b_is_good = (n_init + vab_bytes_to_find.Length) <= vab_bytes_to_search.Length;
                 if (b_is_good)
                 {
                     var b_subarray = new byte[vab_bytes_to_find.Length];
