@@ -166,7 +166,7 @@ namespace Tests
             call(o_form, "updateImage", DirectionalEnum.RIGHT);
             call(o_form, "updateImage", DirectionalEnum.DOWN);
             // 140 bytes make one section and a row of one below: no section at row 1, column 1.
-            loadFile(o_form, write(counting(140).Select(b => (byte)(b + 16)).ToArray()));
+            chooseFileFromMenu(o_form, "Load File...", "Open", write(counting(140).Select(b => (byte)(b + 16)).ToArray()));
             Assert.Equal("Bytes: 0 to 70", control<Label>(o_form, "io_chunk_lbl").Text);
             Assert.StartsWith("10 11 12 ", field<HexForm>(o_form, "o_hexform").Controls[0].Text);
             o_form.Dispose();
@@ -178,10 +178,7 @@ namespace Tests
         private static void save(MainForm vo_form, string vs_format, string vs_path, params Action<Form>[] vao_more)
         {
             control<ComboBox>(vo_form, "xo_format_select").SelectedItem = vs_format;
-            using (answerDialogs(new[] { choosePath(vs_path, "Save") }.Concat(vao_more).ToArray()))
-            {
-                clickMenu(vo_form, "File", "Save Image...");
-            }
+            chooseFileFromMenu(vo_form, "Save Image...", "Save", vs_path, vao_more);
         }
 
         private static void assertSameImage(Image vo_expected, string vs_path, ImageFormat vo_format)

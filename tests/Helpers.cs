@@ -60,13 +60,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// Loads a file through File > Load File..., then answers the dialogs that follow.
+        /// Clicks an item of the File menu, answers its file dialog with the path and the button,
+        /// then answers the dialogs that follow.
         /// </summary>
-        internal static void loadFile(Form vo_form, string vs_path, params Action<Form>[] vao_more)
+        internal static void chooseFileFromMenu(Form vo_form, string vs_item, string vs_button, string vs_path, params Action<Form>[] vao_more)
         {
-            using (answerDialogs(new[] { choosePath(vs_path, "Open") }.Concat(vao_more).ToArray()))
+            using (answerDialogs(new[] { choosePath(vs_path, vs_button) }.Concat(vao_more).ToArray()))
             {
-                clickMenu(vo_form, "File", "Load File...");
+                clickMenu(vo_form, "File", vs_item);
             }
         }
 

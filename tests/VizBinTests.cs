@@ -61,7 +61,7 @@ namespace Tests
         {
             MainForm o_form = loadWindow(counting(900));
             call(o_form, "updateImage", DirectionalEnum.RIGHT);
-            loadFile(o_form, write(new byte[0]), d => clickButton(d, "OK"));
+            chooseFileFromMenu(o_form, "Load File...", "Open", write(new byte[0]), d => clickButton(d, "OK"));
             Label o_chunk = control<Label>(o_form, "io_chunk_lbl");
             control<ComboBox>(o_form, "xo_processors_select").SelectedItem = "Entropy";
             Assert.Equal("Bytes: 100 to 200 of 900", o_chunk.Text);
