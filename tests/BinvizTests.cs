@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using binviz;
+using binviz.util;
 using Xunit;
 using static Tests.Helpers;
 
@@ -65,13 +66,15 @@ namespace Tests
         {
             Controller o_controller = load(pictures());
             Bitmap o_image = (Bitmap)o_controller.getImage(o_controller.getImageProcessor("Default Image Processor"), DirectionalEnum.CENTER);
-            // 70 bytes from the second pixel on fill two rows of 40.
+            // 70 bytes from the first pixel on fill two rows of 40.
             Assert.Equal(new Size(40, 2), o_image.Size);
             Color[] ao_colours = { Color.Gray, Color.Red, Color.Yellow, Color.Gainsboro };
             for (int i = 0; i < 70; i++)
             {
-                Assert.Equal(ao_colours[i % 4].ToArgb(), o_image.GetPixel((i + 1) % 40, (i + 1) / 40).ToArgb());
+                Assert.Equal(ao_colours[i % 4].ToArgb(), o_image.GetPixel(i % 40, i / 40).ToArgb());
             }
+            // Bytes that fill the area exactly end on its last pixel.
+            Assert.Equal(255, o_controller.getImageProcessor("Default Image Processor").getImage(pictures(), 63, 10).GetPixel(62, 9).A);
         }
 
         [Fact]
@@ -79,15 +82,17 @@ namespace Tests
         {
             Controller o_controller = load(pictures());
             Bitmap o_image = (Bitmap)o_controller.getImage(o_controller.getImageProcessor("Entropy"), DirectionalEnum.RIGHT);
-            // 70 single-byte codes: 39 on the first row, 31 on the second, each row 4 pixels high.
+            // 70 single-byte codes: 40 on the first row, 30 on the second, each row 4 pixels high.
             Assert.Equal(new Size(40, 8), o_image.Size);
             int n_colour = Color.FromArgb(128, 0, 127).ToArgb();
-            Assert.Equal(n_colour, o_image.GetPixel(1, 0).ToArgb());
+            Assert.Equal(n_colour, o_image.GetPixel(0, 0).ToArgb());
             Assert.Equal(n_colour, o_image.GetPixel(39, 3).ToArgb());
-            // The second row starts in the first column, which the first row leaves empty.
-            Assert.Equal(0, o_image.GetPixel(0, 3).A);
             Assert.Equal(n_colour, o_image.GetPixel(0, 4).ToArgb());
-            Assert.Equal(n_colour, o_image.GetPixel(30, 7).ToArgb());
+            Assert.Equal(n_colour, o_image.GetPixel(29, 7).ToArgb());
+            // The first row's codes stay within their own row.
+            Assert.Equal(0, o_image.GetPixel(30, 4).A);
+            // A single row of codes keeps its full height.
+            Assert.Equal(new Size(10, 4), load(counting(10)).getImage(o_controller.getImageProcessor("Entropy"), DirectionalEnum.CENTER).Size);
         }
 
         [Fact]
@@ -95,7 +100,7 @@ namespace Tests
         {
             string[] as_hex = load(pictures()).getHex(DirectionalEnum.CENTER);
             Assert.StartsWith("41 20 0a 00 41 ", as_hex[0]);
-            Assert.StartsWith(".A .. .. .. .A ", as_hex[1]);
+            Assert.StartsWith(" A  .  .  .  A ", as_hex[1]);
             Assert.Equal(70 * 3, as_hex[1].Length);
         }
 
@@ -133,6 +138,21 @@ namespace Tests
             Assert.Equal(sections(560), walk(560, DirectionalEnum.RIGHT, DirectionalEnum.RIGHT, DirectionalEnum.DOWN,
                 DirectionalEnum.DOWN, DirectionalEnum.RIGHT, DirectionalEnum.RIGHT, DirectionalEnum.UP, DirectionalEnum.LEFT,
                 DirectionalEnum.LEFT, DirectionalEnum.LEFT, DirectionalEnum.UP, DirectionalEnum.UP));
+            // 2 by 2 sections, the last one short: it ends with the file.
+            Assert.Equal(sections(270), walk(270, DirectionalEnum.RIGHT, DirectionalEnum.DOWN, DirectionalEnum.LEFT));
+        }
+
+        [Fact]
+        public void MagicRecordsKeepTheirComparisonAndValue()
+        {
+            using (answerDialogs())
+            {
+                Assert.Equal(MagicFileRecord.CompareType.GT, MagicFileRecord.createRecord("0 byte >f0 high byte").ComparitorType);
+                Assert.Equal("xar!", MagicFileRecord.createRecord("0 string xar! XAR archive").SearchString);
+                Assert.Equal(MagicFileRecord.CompareType.ANY, MagicFileRecord.createRecord("0 byte x any byte").ComparitorType);
+                Assert.Equal(10, MagicFileRecord.createRecord("0 byte 10 ten").SearchByte);
+                Assert.Equal(-5L, MagicFileRecord.createRecord("0 long -5 minus five").SearchLong);
+            }
         }
 
         [Fact]

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using VizBin;
+using VizBin.util;
 using Xunit;
 using static Tests.Helpers;
 
@@ -44,6 +47,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AFileThatAnotherProgramHoldsOpenForReadingLoads()
+        {
+            string s_path = write(counting(1000));
+            using (answerDialogs())
+            using (new FileStream(s_path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Controller o_controller = new Controller();
+                Assert.True(o_controller.setInputFilename(s_path));
+            }
+        }
+
+        [Fact]
         public void LoadingAnEmptyFileIsRefusedWithTheProgramsMessage()
         {
             Controller o_controller = new Controller();
@@ -71,22 +86,27 @@ namespace Tests
         }
 
         [Fact]
-        public void EachProcessorDrawsTheChunkBytesFromTheSecondPixel()
+        public void EachProcessorDrawsTheChunkBytesFromTheFirstPixel()
         {
             Controller o_controller = load(counting(1000));
             Assert.Equal(new[] { "ASCII Plot", "Byte Frequency", "Entropy" }, Controller.getImageProcessorNames().OrderBy(s => s));
             Bitmap o_ascii = (Bitmap)o_controller.getImage(o_controller.getImageProcessor("ASCII Plot"), DirectionalEnum.CENTER);
             Assert.Equal(new Size(10, 11), o_ascii.Size);
-            // Byte b is drawn at pixel b + 1, row by row.
-            Assert.Equal(Color.Gainsboro.ToArgb(), o_ascii.GetPixel(1, 0).ToArgb());
-            Assert.Equal(Color.Yellow.ToArgb(), o_ascii.GetPixel(1, 1).ToArgb());
-            Assert.Equal(Color.Red.ToArgb(), o_ascii.GetPixel(3, 3).ToArgb());
-            Assert.Equal(Color.Gray.ToArgb(), o_ascii.GetPixel(6, 6).ToArgb());
+            // Byte b is drawn at pixel b, row by row.
+            Assert.Equal(Color.Gainsboro.ToArgb(), o_ascii.GetPixel(0, 0).ToArgb());
+            Assert.Equal(Color.Yellow.ToArgb(), o_ascii.GetPixel(0, 1).ToArgb());
+            Assert.Equal(Color.Red.ToArgb(), o_ascii.GetPixel(2, 3).ToArgb());
+            Assert.Equal(Color.Gray.ToArgb(), o_ascii.GetPixel(5, 6).ToArgb());
             // Every byte of the chunk occurs once: the lowest count colour, and single-byte phrases.
             Bitmap o_frequency = (Bitmap)o_controller.getImage(o_controller.getImageProcessor("Byte Frequency"), DirectionalEnum.CENTER);
-            Assert.Equal(Color.FromArgb(0, 0, 1).ToArgb(), o_frequency.GetPixel(1, 0).ToArgb());
+            Assert.Equal(Color.FromArgb(0, 0, 1).ToArgb(), o_frequency.GetPixel(0, 0).ToArgb());
             Bitmap o_entropy = (Bitmap)o_controller.getImage(o_controller.getImageProcessor("Entropy"), DirectionalEnum.CENTER);
-            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), o_entropy.GetPixel(1, 0).ToArgb());
+            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), o_entropy.GetPixel(0, 0).ToArgb());
+            // Bytes that fill the area exactly end on its last pixel.
+            foreach (string s_name in Controller.getImageProcessorNames())
+            {
+                Assert.Equal(255, o_controller.getImageProcessor(s_name).getImage(counting(100), 10, 10).GetPixel(9, 9).A);
+            }
         }
 
         [Fact]
@@ -116,6 +136,19 @@ namespace Tests
             Assert.Equal("Current Image Scaling Factor: 2 pixels per byte", o_controller.getScale());
             o_controller.getImage(o_proc, DirectionalEnum.UP);
             Assert.Equal("Bytes: 600 to 700 of 950", o_controller.getOffsetDisplayString());
+            // Larger chunks give one chunk and a row of two below: no row 2 any more.
+            o_controller.setImageSize(new Size(20, 20));
+            o_controller.getImage(o_proc, DirectionalEnum.CENTER);
+            Assert.Equal("Bytes: 0 to 400 of 950", o_controller.getOffsetDisplayString());
+        }
+
+        [Fact]
+        public void TheLastChunkOfAFullSquareEndsWithTheFile()
+        {
+            Controller o_controller = load(counting(390));
+            o_controller.getImage(o_controller.getImageProcessor("ASCII Plot"), DirectionalEnum.RIGHT);
+            o_controller.getImage(o_controller.getImageProcessor("ASCII Plot"), DirectionalEnum.DOWN);
+            Assert.Equal("Bytes: 300 to 390 of 390", o_controller.getOffsetDisplayString());
         }
 
         [Fact]
@@ -169,6 +202,36 @@ namespace Tests
         {
             Controller o_controller = load(Encoding.ASCII.GetBytes("%PDF- then a picture: GIF8"));
             Assert.EndsWith("\nINFO: GIF image data at: 22", o_controller.getMagicSearchResults());
+        }
+
+        [Fact]
+        public void MagicRecordsKeepTheirComparisonAndValue()
+        {
+            using (answerDialogs())
+            {
+                Assert.Equal("xar!", MagicFileRecord.createRecord("0 string xar! XAR archive").SearchString);
+                Assert.Equal(MagicFileRecord.CompareType.ANY, MagicFileRecord.createRecord("0 byte x any byte").ComparitorType);
+                Assert.Equal(10, MagicFileRecord.createRecord("0 byte 10 ten").SearchByte);
+                Assert.NotNull(MagicFileRecord.createRecord("0 ubeshort 0x1234 big-endian"));
+            }
+        }
+
+        [Fact]
+        public void GreaterAndLessThanRecordsMatchLargerAndSmallerBytes()
+        {
+            ICollection<MagicFileRecord> o_records = field<ICollection<MagicFileRecord>>(MagicFileParser.getParser(), "IO_RECORDS");
+            MagicFileRecord[] ao_added = { MagicFileRecord.createRecord("0 byte >f0 high byte"),
+                MagicFileRecord.createRecord("0 string <AB low pair"), MagicFileRecord.createRecord("0 string x any text") };
+            foreach (MagicFileRecord o_record in ao_added) o_records.Add(o_record);
+            try
+            {
+                Assert.Equal(new[] { "INFO: high byte at: 3", "INFO: low pair at: 1" },
+                    MagicFileParser.getParser().parse(new byte[] { 0x41, 0x20, 0x30, 0xf8 }).Select(r => r.ToString()));
+            }
+            finally
+            {
+                foreach (MagicFileRecord o_record in ao_added) o_records.Remove(o_record);
+            }
         }
 
         [Fact]

@@ -43,14 +43,15 @@ namespace VizBin
 
         /// <summary>
         /// The chunk size depends on width times height, so a new size rebuilds the table while a
-        /// file is open. The row and column are kept, so they may point past the new table's
-        /// bounds.
+        /// file is open. The row and column go back to the first chunk, since the old ones may
+        /// point past the new table's bounds.
         /// </summary>
         internal void setImageSize(Size vo_image_size)
         {
             this.io_size = new Size(vo_image_size.Width, vo_image_size.Height);
             if (this.is_input_file != null)
             {
+                this.in_col = (this.in_row = 0);
                 this.initTable();
             }
         }
@@ -729,8 +730,8 @@ namespace VizBin
         }
 
         /// <summary>
-        /// The file is opened with FileMode.Open and the default read-write access, so a file that
-        /// can only be read counts as not existing here. Any exception gives false.
+        /// The file is opened with FileMode.Open for reading only, so a file that can only be read
+        /// still counts as existing here. Any exception gives false.
         /// </summary>
         private static bool isFileExists(string vs_file_path)
         {
@@ -739,7 +740,7 @@ namespace VizBin
             {
                 try
                 {
-                    using (FileStream fileStream = new FileStream(vs_file_path, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(vs_file_path, FileMode.Open, FileAccess.Read))
                     {
                         result = fileStream.CanRead;
                     }

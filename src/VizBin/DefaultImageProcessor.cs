@@ -93,7 +93,8 @@ namespace VizBin
 
 			// Used to keep track of where we are plottin
 			int XnRowIndex = 0;
-			int XnColumnIndex = 0;
+			// One before the first column, so the first byte lands on pixel (0, 0).
+			int XnColumnIndex = -1;
 
 			// Current Color.
 			Color XoCurrentColor = Color.White;
@@ -124,7 +125,7 @@ namespace VizBin
 				{
 					
 					// Wraps to column 0 of the next row when the next column would reach the
-					// width. With width 4 the columns go 1, 2, 3, then 0 on the next row. checked
+					// width. With width 4 the columns go 0, 1, 2, 3, then 0 on the next row. checked
 					// makes an overflow throw instead of going negative.
 					if (checked(XnColumnIndex + 1) >= vn_width)
 					{

@@ -82,7 +82,7 @@ namespace VizBin
                 ico_colors.Add(Color.FromArgb(255 - (n_step * n), 0, (n_step * n)));
             }
             // Draw the image...
-            int n_x = 0;
+            int n_x = -1;
             int n_y = 0;
             foreach (String tokenVal in ico_tokens)
             {
@@ -93,8 +93,8 @@ namespace VizBin
                 for (int i = 0; i < tokenVal.Length / 2; i++)
                 {
 
-                    // The position moves before the first pixel is set, so pixel (0,0) is never
-                    // drawn; each wrap starts the next row at x 0.
+                    // The position moves before each pixel is set, from one before the first
+                    // column, so the first pixel drawn is (0,0); each wrap starts the next row at x 0.
                     if (n_x + 1 >= vn_width)
                     {
                         n_x = 0;

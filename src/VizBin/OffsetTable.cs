@@ -55,8 +55,9 @@ namespace VizBin
 				for (int ln_col_cnt = 0; ln_col_cnt < ln_root_square; ln_col_cnt++)
 				{
 					// Cells run left to right, row by row, each starting where the previous ended,
-					// so the ranges are contiguous with no gaps.
+					// so the ranges are contiguous with no gaps. The last may be clipped to the total.
 					long ln_start = (ll_actual_side + vl_read_length);
+					if (ln_start > vl_total_bytes) ln_start = vl_total_bytes;
 					OffsetStruct o_struct = new OffsetStruct(ll_actual_side, ln_start);
 					ll_actual_side = ln_start;
 					setCell(ln_row_cnt, ln_col_cnt, o_struct);

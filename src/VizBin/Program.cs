@@ -185,8 +185,10 @@ namespace VizBin {
         System.Drawing.Image o_mapimage = this.o_controller.getBinaryMap(imgMap.Width, imgMap.Height, o_imgproc);
         if (o_mapimage != null) {
           // The returned image is copied into a new Bitmap before display, so the PictureBox holds
-          // its own copy.
-          o_mapimage = new System.Drawing.Bitmap(o_mapimage);
+          // its own copy. The returned image and the picture shown before are released, as
+          // nothing else holds them.
+          using (System.Drawing.Image o_source = o_mapimage) o_mapimage = new System.Drawing.Bitmap(o_source);
+          if (imgMap.Image != null) imgMap.Image.Dispose();
           imgMap.Image = o_mapimage;
           imgMap.Refresh();
         }
@@ -208,7 +210,8 @@ namespace VizBin {
         if (o_imgproc == null) throw new System.ArgumentException("Processor in UI list but has no value in AbstractImageProcessor map");
         System.Drawing.Image o_image = this.o_controller.getImage(o_imgproc, ve_denum);
         if (o_image != null) {
-          o_image = new System.Drawing.Bitmap(o_image);
+          using (System.Drawing.Image o_source = o_image) o_image = new System.Drawing.Bitmap(o_source);
+          if (imgBox.Image != null) imgBox.Image.Dispose();
           imgBox.Image = o_image;
           imgBox.Refresh();
         }

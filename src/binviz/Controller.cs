@@ -539,9 +539,9 @@ namespace binviz
 				{
 					lo_char = '.';
 				}
-				// Each character cell is written as three characters: a '.', the character itself,
-				// and a space.
-				lo_char_builder.Append('.');
+				// Each character cell is written as three characters: a space, the character
+				// itself, and a space.
+				lo_char_builder.Append(' ');
 				lo_char_builder.Append(lo_char);
 				lo_char_builder.Append(' ');
 			}

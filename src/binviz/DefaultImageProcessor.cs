@@ -34,7 +34,8 @@ namespace binviz
                 throw new ArgumentException("byte array cannot be null or have a length of 0");
 
             xo_image = new Bitmap(vn_width, vn_height);
-                int n_x = 0, n_y = 0;
+                // n_x starts one before the first column, so the first pixel set is (0, 0).
+                int n_x = -1, n_y = 0;
 
                 Color x_color = Color.White;
 
@@ -53,8 +54,8 @@ namespace binviz
 
                     if (!vb_is_overview)
                     {
-                        // The column advances before the pixel is set, so the first byte lands at
-                        // x = 1 and column 0 is only used after a wrap.
+                        // The column advances before the pixel is set, from one before the first
+                        // column, so the first byte lands at x = 0.
                         if ((n_x + 1) >= vn_width)
                         {
                             n_x = 0;
@@ -92,8 +93,10 @@ namespace binviz
                 }
 
             //Adjust the size of the file. (just in case it's smaller than vn_height.)
+            // The full-size bitmap is released once the crop is cloned from it.
             if (n_y + 1 < vn_height)
-                xo_image = xo_image.Clone(new Rectangle(0, 0, vn_width, n_y + 1), xo_image.PixelFormat);
+                using (Bitmap xo_full = xo_image)
+                    xo_image = xo_image.Clone(new Rectangle(0, 0, vn_width, n_y + 1), xo_image.PixelFormat);
             return xo_image;
         }
 

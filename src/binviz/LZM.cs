@@ -58,10 +58,8 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
             contains = index.ContainsKey(vs_next);
             if (!contains)
             {
-                // Index.Keys.Count can equal a code already handed out, because the seeds start at
-                // 1. Two patterns may then share a code, and the colour lookup takes the first
-                // match.
-                index[vs_next] = index.Keys.Count;
+                // The seeds start at 1, so the next free code is one more than the count.
+                index[vs_next] = index.Keys.Count + 1;
             }
             else
             {
@@ -86,7 +84,8 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
         colors.Add(Color.FromArgb(255 - multi * i, 0, multi * i));
     }
 
-    int x_pixels = 0;
+    // One before the first column, so the first code lands in column 0.
+    int x_pixels = -1;
     int y_pixels = 0;
     foreach (int pattern in compressed)
     {
@@ -100,9 +99,9 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
                 break;
             }
         }
-        // Each code becomes one column; on wrap the row advances by 4 while every code paints a
-        // 20-pixel-tall stripe. SetPixel therefore needs height to be at least the final y_pixels
-        // plus 20.
+        // Each code becomes one column; on wrap the row advances by 4 and every code paints a
+        // 4-pixel-tall stripe, so rows never overlap. SetPixel therefore needs height to be at
+        // least the final y_pixels plus 4.
         if (x_pixels + 1 >= width)
         {
             x_pixels = 0;
@@ -112,18 +111,19 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
         {
             x_pixels++;
         }
-        for (int i = y_pixels; i < y_pixels + 20; i++)
+        for (int i = y_pixels; i < y_pixels + 4; i++)
         {
             vo_bmp.SetPixel(x_pixels, i, vo_color);
         }
     }
 
-    // Crops the bitmap to the rows actually used, 4 pixels for each row of codes. Clamping to 1
-    // keeps the Bitmap dimensions positive.
+    // Crops the bitmap to the rows actually used, 4 pixels for each row of codes, and releases
+    // the full-size one. Clamping to 1 keeps the Bitmap width positive.
     if (y_pixels < height)
     {
-        y_pixels = y_pixels < 1 ? 1 : y_pixels + 4;
-        if (y_pixels == 1 && x_pixels < width)
+        Bitmap vo_full = vo_bmp;
+        y_pixels += 4;
+        if (y_pixels == 4 && x_pixels < width)
         {
             x_pixels = x_pixels < 1 ? 1 : x_pixels + 1;
             vo_bmp = vo_bmp.Clone(new Rectangle(0, 0, x_pixels, y_pixels), vo_bmp.PixelFormat);
@@ -132,6 +132,7 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
         {
             vo_bmp = vo_bmp.Clone(new Rectangle(0, 0, width, y_pixels), vo_bmp.PixelFormat);
         }
+        vo_full.Dispose();
     }
 
     return vo_bmp;

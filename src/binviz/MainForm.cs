@@ -137,8 +137,9 @@ namespace binviz
                 if (image != null)
                 {
                     // A Bitmap copy is what the picture box shows, instead of the image the
-                    // controller returned.
-                    image = new Bitmap(image);
+                    // controller returned. That image and the map shown before are released.
+                    using (Image source = image) image = new Bitmap(source);
+                    if (imgMap.Image != null) imgMap.Image.Dispose();
                     imgMap.Image = image;
                     imgMap.Refresh();
                 }
@@ -162,7 +163,8 @@ namespace binviz
                 Image image = o_controller.getImage(processor, ve_denum);
                 if (image != null)
                 {
-                    image = new Bitmap(image);
+                    using (Image source = image) image = new Bitmap(source);
+                    if (imgBox.Image != null) imgBox.Image.Dispose();
                     imgBox.Image = image;
                     imgBox.Refresh();
                 }

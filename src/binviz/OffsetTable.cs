@@ -36,9 +36,10 @@ namespace binviz
             {
                 for (int j = 0; j < sqrer; j++)
                 {
-                    // Cells in the square are always full length; only the leftover row clamps its
-                    // last cell to the file end.
+                    // Cells in the square are full length, but the last is clamped to the file end
+                    // as in the leftover row.
                     long end = start_cntr + vl_read_length;
+                    end = end <= vl_total_bytes ? end : vl_total_bytes;
                     OffsetStruct o_struct = new OffsetStruct(start_cntr, end);
                     start_cntr = end;
                     setCell(i, j, o_struct);

@@ -32,12 +32,12 @@ namespace VizBin.searcher
 			return is_result + " at: " + il_offset;
 		}
 
-		private string getResult()
+		internal string getResult()
 		{
 			return is_result;
 		}
 
-		private long getOffset()
+		internal long getOffset()
 		{
 			return il_offset;
 		}

@@ -53,8 +53,8 @@ namespace VizBin.util
             }
 
             /// <summary>
-            /// Only EQ, GT and LT can give true. GT and LT compare the stored byte against the
-            /// candidate, so GT matches bytes smaller than the stored one.
+            /// Only EQ, GT and LT can give true. GT and LT compare the candidate against the stored
+            /// byte, so GT matches bytes greater than the stored one, as the multi-byte check does.
             /// </summary>
             internal bool Matches(byte vb)
             {
@@ -76,11 +76,11 @@ namespace VizBin.util
                         break;
 
                     case MagicFileRecord.CompareType.GT:
-                        b_ret = b > vb;
+                        b_ret = vb > b;
                         break;
 
                     case MagicFileRecord.CompareType.LT:
-                        b_ret = b < vb;
+                        b_ret = vb < b;
                         break;
 
                     case MagicFileRecord.CompareType.NOT:
@@ -96,7 +96,8 @@ namespace VizBin.util
         }
         /// <summary>
         /// Runs every loaded record against the bytes and puts all hits into one list in record
-        /// order. Record types with an empty case add nothing.
+        /// order. Record types with an empty case add nothing, and neither do any-value records,
+        /// which hold no test value.
         /// </summary>
         internal ICollection<SearchResult> parse(byte[] vab_bytes)
         {
@@ -107,6 +108,7 @@ namespace VizBin.util
             {
 
                 n_record++;
+                if (xo_record.ComparitorType == MagicFileRecord.CompareType.ANY) continue;
                 switch (xo_record.Type)
                 {
                     case MagicFileRecord.RecordType.BESHORT:

@@ -150,7 +150,7 @@ namespace VizBin.util
         /// <summary>
         /// Expects whitespace-separated fields: an ignored first field, then the type, then an
         /// optional comparison symbol with the test value, then message words. Returns null on any
-        /// parse failure, and fewer than three fields throws an index error.
+        /// parse failure, including fewer than three fields.
         /// </summary>
         internal static MagicFileRecord createRecord(String vs_record)
         {
@@ -161,6 +161,7 @@ namespace VizBin.util
             //get the pieces
             var xas_pieces = vs_record.Split((char[])null);
             xas_pieces = cleanArray(xas_pieces);
+            if (xas_pieces.Length < 3) return null;
             var b_failed = false;
             var o_type = typeof(RecordType);
             // IsDefined is case-sensitive, so lower-case types fall through to the prefix loop.
@@ -193,11 +194,12 @@ namespace VizBin.util
             {
                 var e_comp = CompareType.EQ;
                 // CompareType values are tried in declaration order and the first matching symbol
-                // wins. With no symbol the comparison defaults to EQ and the value is left
-                // unchanged.
+                // wins. The any-match symbol counts only as the whole value, so a value such as
+                // "xar!" keeps its x. With no symbol the comparison defaults to EQ and the value is
+                // left unchanged.
                 foreach (CompareType o_enum in System.Enum.GetValues(typeof(CompareType)))
                 {
-                    if (xas_pieces[n_index].StartsWith(XO_COMPARITOR_MAP[o_enum]))
+                    if (xas_pieces[n_index].StartsWith(XO_COMPARITOR_MAP[o_enum]) && (o_enum != CompareType.ANY || xas_pieces[n_index].Length == 1))
                     {
                         e_comp = o_enum;
                         xas_pieces[n_index] = xas_pieces[n_index].Remove(0, 1);
@@ -207,6 +209,8 @@ namespace VizBin.util
                 x_ret.io_comp_type = e_comp;
                 xas_pieces[n_index] = xas_pieces[n_index].Trim();
 
+                // An any-match record has no test value to parse.
+                if (e_comp != CompareType.ANY)
                 switch (x_ret.Type)
                 {
                     case RecordType.BEDATE:
@@ -216,15 +220,16 @@ namespace VizBin.util
                         break;
 
                     case RecordType.BESHORT:
+                    case RecordType.UBESHORT:
                         break;
 
                     case RecordType.BYTE:
                     case RecordType.UBYTE:
                         try
                         {
-                            // Tries hex first, so "10" becomes 16. Decimal is used only when hex
-                            // parsing fails.
-                            x_ret.by_byte_test = Convert.ToByte(xas_pieces[n_index], 16);
+                            // Plain decimal digits are read as decimal, so "10" stays 10; anything
+                            // else is tried as hex first, and decimal is the fallback when that fails.
+                            x_ret.by_byte_test = Convert.ToByte(xas_pieces[n_index], getBase(xas_pieces[n_index]));
                         }
                         catch (Exception e)
                         {
@@ -258,7 +263,7 @@ namespace VizBin.util
                     case RecordType.ULELONG:
                         try
                         {
-                            x_ret.ul_number_test = Convert.ToUInt64(xas_pieces[n_index], 16);
+                            x_ret.ul_number_test = Convert.ToUInt64(xas_pieces[n_index], getBase(xas_pieces[n_index]));
                         }
                         catch (Exception)
                         {
@@ -272,19 +277,19 @@ namespace VizBin.util
 
                     case RecordType.LONG:
                     case RecordType.LELONG:
-                        // A trailing 'L' is dropped before parsing. Both attempts read the value
-                        // as hex.
+                        // A trailing 'L' is dropped before parsing. A decimal value, negative too,
+                        // is read as decimal and anything else as hex; the fallback is decimal.
                         if (xas_pieces[n_index].EndsWith("L"))
                             xas_pieces[n_index] = xas_pieces[n_index].Remove(xas_pieces[n_index].Length - 1, 1);
                         try
                         {
-                            x_ret.l_number_test = Convert.ToInt64(xas_pieces[n_index], 16);
+                            x_ret.l_number_test = Convert.ToInt64(xas_pieces[n_index], getBase(xas_pieces[n_index]));
                         }
                         catch (Exception)
                         {
                             try
                             {
-                                x_ret.l_number_test = Int64.Parse(xas_pieces[n_index], System.Globalization.NumberStyles.HexNumber);
+                                x_ret.l_number_test = Int64.Parse(xas_pieces[n_index]);
                             }
                             catch (Exception ee)
                             {
@@ -314,15 +319,15 @@ namespace VizBin.util
                     case RecordType.ULESHORT:
                         try
                         {
-                            x_ret.un_number_test = Convert.ToUInt32(xas_pieces[n_index], 16);
+                            x_ret.un_number_test = Convert.ToUInt32(xas_pieces[n_index], getBase(xas_pieces[n_index]));
                         }
-                        catch (Exception e2)
+                        catch (Exception)
                         {
                             try
                             {
                                 x_ret.un_number_test = Convert.ToUInt32(xas_pieces[n_index]);
                             }
-                            catch (Exception)
+                            catch (Exception e2)
                             {
                                 Controller.displayExcepton("Cannot convert ushort in line " + vs_record, e2);
                                 b_failed = true;
@@ -334,7 +339,7 @@ namespace VizBin.util
                     case RecordType.LESHORT:
                         try
                         {
-                            x_ret.n_number_test = Convert.ToInt32(xas_pieces[n_index], 16);
+                            x_ret.n_number_test = Convert.ToInt32(xas_pieces[n_index], getBase(xas_pieces[n_index]));
                         }
                         catch (Exception)
                         {
@@ -385,6 +390,15 @@ namespace VizBin.util
             x_xret.Append(" " + Message);
             return x_xret.ToString();
         }
+        /// <summary>
+        /// The base a numeric test value is written in: 10 for decimal digits with an optional
+        /// minus sign, else 16.
+        /// </summary>
+        private static int getBase(String vs_value)
+        {
+            return Regex.IsMatch(vs_value, "^-?[0-9]+$") ? 10 : 16;
+        }
+
         /// <summary>
         /// Split with a null separator gives empty strings for repeated whitespace. This drops them
         /// so that fields can be found by position.

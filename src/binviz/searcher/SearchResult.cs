@@ -34,12 +34,12 @@ namespace binviz.searcher
             return is_result + " at: " + il_offset;
         }
 
-        private String getResult()
+        internal String getResult()
         {
             return is_result;
         }
 
-        private long getOffset()
+        internal long getOffset()
         {
             return il_offset;
         }

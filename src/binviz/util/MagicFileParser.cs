@@ -36,7 +36,8 @@ namespace binviz.util {
 
 		/// <summary>
 		/// Only top-level records are loaded, and each is searched at every offset in the buffer,
-		/// not at its declared offset. Record types without a case here produce no results.
+		/// not at its declared offset. Record types without a case here produce no results, and
+		/// neither do any-value records, which hold no test value.
 		/// </summary>
 		internal ICollection<SearchResult> parse(Byte[] vab_bytes) {
 			if (vab_bytes == null || vab_bytes.Length < 1) 
@@ -48,6 +49,7 @@ namespace binviz.util {
 				vn_count++;
 				Console.WriteLine("Processing Record: " + vn_count + " of " + 
 				                  IO_RECORDS.Count + " <--> " + vo_rec);
+				if (vo_rec.ComparitorType == MagicFileRecord.CompareType.ANY) continue;
 				switch (vo_rec.Type) {
 				case MagicFileRecord.RecordType.BESHORT:
 				case MagicFileRecord.RecordType.BELONG:

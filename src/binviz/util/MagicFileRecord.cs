@@ -55,6 +55,7 @@ namespace binviz.util
             String[] as_pieces = vs_record.Split();
 
             as_pieces = cleanArray(as_pieces);
+            if (as_pieces.Length < 3) return null;
 
             bool b_errors = false;
             String s_extra_string = null;
@@ -88,7 +89,7 @@ namespace binviz.util
             }
 
             // The test value is expected as the third whitespace-separated piece; a record with
-            // fewer than three pieces throws IndexOutOfRangeException here or at the type lookup.
+            // fewer than three pieces gave null above.
             n_record_index++;
 
             //parse the test string into a comparitor & the test String
@@ -96,24 +97,26 @@ namespace binviz.util
             {
                 CompareType e_comp_type = CompareType.EQ; //default equality
                 // The operator is a single leading character, so only one character is removed;
-                // "<=" would leave "=" in the test value.
+                // "<=" would leave "=" in the test value. The any-match "x" counts only as the whole
+                // value, so a value such as "xar!" keeps its x.
                 foreach (CompareType e_comp_check in Enum.GetValues(typeof(CompareType)))
                 {
                     // Every CompareType needs an entry in XO_COMPARITOR_MAP or this lookup throws
                     // KeyNotFoundException.
-                    if (as_pieces[n_record_index].StartsWith(XO_COMPARITOR_MAP[e_comp_check]))
+                    if (as_pieces[n_record_index].StartsWith(XO_COMPARITOR_MAP[e_comp_check]) && (e_comp_check != CompareType.ANY || as_pieces[n_record_index].Length == 1))
                     {
-                        // The detected comparator is only held in this local; the record keeps its
-                        // default of EQ.
                         e_comp_type = e_comp_check;
                         as_pieces[n_record_index] = as_pieces[n_record_index].Remove(0, 1); //remove compare type.
                         break;
                     }
                 }
 
+                xo_record.io_comp_type = e_comp_type;
                 as_pieces[n_record_index] = as_pieces[n_record_index].Trim();
 
 
+                // An any-match record has no test value to parse.
+                if (e_comp_type != CompareType.ANY)
                 switch (xo_record.Type)
                 {
 
@@ -124,15 +127,16 @@ namespace binviz.util
                         break;
 
                     case RecordType.BESHORT:
+                    case RecordType.UBESHORT:
                         break;
 
                     case RecordType.BYTE:
                     case RecordType.UBYTE:
                         try
                         {
-                            // Hex is tried first, so "10" becomes 16, not 10; decimal is only the
-                            // fallback when hex parsing fails.
-                            xo_record.by_byte_test = Convert.ToByte(as_pieces[n_record_index], 16);
+                            // Plain decimal digits are read as decimal, so "10" stays 10; anything
+                            // else is tried as hex first, and decimal is the fallback when that fails.
+                            xo_record.by_byte_test = Convert.ToByte(as_pieces[n_record_index], getBase(as_pieces[n_record_index]));
                         }
                         catch (Exception xo_ex)
                         {
@@ -170,7 +174,7 @@ namespace binviz.util
                     case RecordType.ULELONG:
                         try
                         {
-                            xo_record.ul_number_test = Convert.ToUInt64(as_pieces[n_record_index], 16);
+                            xo_record.ul_number_test = Convert.ToUInt64(as_pieces[n_record_index], getBase(as_pieces[n_record_index]));
                         }
                         catch (Exception xo_ex)
                         {
@@ -193,15 +197,15 @@ namespace binviz.util
 
                         try
                         {
-                            xo_record.l_number_test = Convert.ToInt64(as_pieces[n_record_index], 16);
+                            xo_record.l_number_test = Convert.ToInt64(as_pieces[n_record_index], getBase(as_pieces[n_record_index]));
                         }
                         catch (Exception)
                         {
                             try
                             {
-                                // The second attempt is also a hex parse, but without a "0x"
-                                // prefix allowed.
-                                xo_record.l_number_test = long.Parse(as_pieces[n_record_index], System.Globalization.NumberStyles.HexNumber);
+                                // The fallback is a decimal parse, so a negative value such as -5 is
+                                // read too.
+                                xo_record.l_number_test = long.Parse(as_pieces[n_record_index]);
                             }
                             catch (Exception xo_ex)
                             {
@@ -235,9 +239,9 @@ namespace binviz.util
                         {
                             // Both ushort types are stored in a uint, so values above 65535 are
                             // accepted rather than rejected.
-                            xo_record.un_number_test = Convert.ToUInt32(as_pieces[n_record_index], 16);
+                            xo_record.un_number_test = Convert.ToUInt32(as_pieces[n_record_index], getBase(as_pieces[n_record_index]));
                         }
-                        catch (Exception xo_ex)
+                        catch (Exception)
                         {
                             try
                             {
@@ -245,7 +249,7 @@ namespace binviz.util
                             }
                             catch (Exception xo_ex_1)
                             {
-                                Controller.displayExcepton("Cannot convert ushort in line " + vs_record, xo_ex);
+                                Controller.displayExcepton("Cannot convert ushort in line " + vs_record, xo_ex_1);
                                 b_errors = true;
                             }
                         }
@@ -257,7 +261,7 @@ namespace binviz.util
                         {
                             // Both short types are stored in an int, so the value is not
                             // range-checked to 16 bits.
-                            xo_record.n_number_test = Convert.ToInt32(as_pieces[n_record_index], 16);
+                            xo_record.n_number_test = Convert.ToInt32(as_pieces[n_record_index], getBase(as_pieces[n_record_index]));
                         }
                         catch (Exception xo_ex)
                         {
@@ -283,8 +287,8 @@ namespace binviz.util
 
                     default:
                       // Types with empty cases above (dates, BELONG, SEARCH and others) are
-                      // accepted with no stored test value; UBESHORT has no case and lands here as
-                      // an error.
+                      // accepted with no stored test value; every type has a case, so none lands
+                      // here.
                       Controller.displayErrorMessage("Unknown Record Type: " + xo_record.e_rtype);
 
                       b_errors = true;
@@ -320,6 +324,15 @@ namespace binviz.util
             xo_builder.Append(Type.ToString());
             xo_builder.Append(" "+Message);
             return xo_builder.ToString();
+        }
+
+        /// <summary>
+        /// The base a numeric test value is written in: 10 for decimal digits with an optional
+        /// minus sign, else 16.
+        /// </summary>
+        private static int getBase(String vs_value)
+        {
+            return Regex.IsMatch(vs_value, "^-?[0-9]+$") ? 10 : 16;
         }
 
         /// <summary>
