@@ -1,4 +1,3 @@
-using VizBin;
 namespace VizBin {
   /// <summary>
   /// Main window of the viewer. It owns the Controller, the Hex View window and the Find window,
