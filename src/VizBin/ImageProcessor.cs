@@ -5,30 +5,6 @@ using System.Drawing.Drawing2D;
 namespace VizBin
 {
     /// <summary>
-    /// direction enumerates!
-    /// </summary>
-    public enum DirectionEnum
-    {
-        CENTER,
-        LEFT,
-        RIGHT,
-        UP,
-        DOWN
-    }
-
-    /// <summary>
-    /// Directional enumerates
-    /// </summary>
-    public enum DirectionalEnum
-    {
-        CENTER,
-        UP,
-        DOWN,
-        LEFT,
-        RIGHT
-    }
-
-    /// <summary>
     /// An image processor turns raw bytes into a chunk image or a whole-file overview. Each name
     /// must be unique, since names key the processor lookup.
     /// </summary>
