@@ -63,7 +63,7 @@ namespace VizBin
 
         internal bool setInputFilename(String vs_filename)
         {
-            bool flag = false;
+            bool lb_return = false;
             checked
             {
                 if (Controller.isFileExists(vs_filename))
@@ -75,50 +75,48 @@ namespace VizBin
                     // opens at its first chunk. A refused file restores the previous file and
                     // position.
                     this.in_col = (this.in_row = 0);
-                    flag = this.initTable();
-                    if (!flag) { this.is_input_file = ls_previous; this.in_row = ln_row; this.in_col = ln_col; }
+                    lb_return = this.initTable();
+                    if (!lb_return) { this.is_input_file = ls_previous; this.in_row = ln_row; this.in_col = ln_col; }
                 }
                 else
                 {
                     Controller.displayErrorMessage("Invalid File Name Selected. Please select a valid file.");
                 }
-                return flag;
+                return lb_return;
             }
         }
 
         private bool initTable()
         {
-            bool flag;
-            long num;
+            bool lb_return;
+            long ln_chunk_size;
             checked
             {
                 if (this.is_input_file == null)
                 {
                     throw new ArgumentException("Filename is null");
                 }
-                flag = false;
+                lb_return = false;
                 // One byte per pixel. For example, 800 x 600 gives chunks of 480000 bytes. The
                 // checked context throws OverflowException if the product exceeds int.
-                num = (long)(this.io_size.Width * this.io_size.Height);
-                FileInfo fileInfo = new FileInfo(this.is_input_file);
-                if (fileInfo.Length < num)
+                ln_chunk_size = this.io_size.Width * this.io_size.Height;
+                FileInfo lo_file_info = new FileInfo(this.is_input_file);
+                if (lo_file_info.Length < ln_chunk_size)
                 {
-                    // This cast only runs when the length is below num, so it always fits in an
-                    // int.
-                    num = (long)((int)fileInfo.Length);
+                    ln_chunk_size = lo_file_info.Length;
                 }
                 try
                 {
                     // An ArgumentException from the table is shown to the user and reported as
                     // false rather than thrown.
-                    this.IO_TABLE.initTable(num, fileInfo.Length);
-                    flag = true;
+                    this.IO_TABLE.initTable(ln_chunk_size, lo_file_info.Length);
+                    lb_return = true;
                 }
                 catch (System.ArgumentException ex)
                 {
                     Controller.displayErrorMessage("Cannot display image.\n" + ex.Message);
                 }
-                return flag;
+                return lb_return;
             }
         }
 
@@ -145,7 +143,7 @@ namespace VizBin
         /// </summary>
         internal static string[] getImageProcessorNames()
         {
-            string[] array = null;
+            string[] as_return = null;
             checked
             {
                 if (Controller.xo_names2procs.Keys.Count < 1)
@@ -153,20 +151,20 @@ namespace VizBin
                     Type baseClassType = typeof(AbstractImageProcessor);
                     // Only subclasses in the assembly that defines the base class are found.
                     Assembly asm = Assembly.GetAssembly(baseClassType);
-                    ICollection<Type> list = Controller.ListSubClassesForType(asm, baseClassType);
-                    if (list != null)
+                    ICollection<Type> lo_sub_classes = Controller.ListSubClassesForType(asm, baseClassType);
+                    if (lo_sub_classes != null)
                     {
-                        Type[] types = new Type[0];
-                        foreach (Type current in list)
+                        Type[] ao_params = new Type[0];
+                        foreach (Type lo_class in lo_sub_classes)
                         {
-                            ConstructorInfo constructor = current.GetConstructor(types);
+                            ConstructorInfo constructor = lo_class.GetConstructor(ao_params);
                             AbstractImageProcessor abstractImageProcessor = (AbstractImageProcessor)constructor.Invoke(null);
                             Controller.xo_names2procs.Add(abstractImageProcessor.getName(), abstractImageProcessor);
                         }
                     }
                 }
-                array = Controller.xo_names2procs.Keys.ToArray<string>();
-                return array;
+                as_return = Controller.xo_names2procs.Keys.ToArray<string>();
+                return as_return;
             }
         }
 
@@ -204,19 +202,19 @@ namespace VizBin
             FileStream result = null;
             if (Controller.isValidString(vs_filepath))
             {
-                bool flag = true;
+                bool lb_open_for_writing = true;
                 if (File.Exists(vs_filepath))
                 {
                     if (Controller.displayMessage("File Exists. Do you wish to overwrite?", "Confirm File Overwrite", MessageBoxButtons.OKCancel) == DialogResult.OK)
                     {
-                        flag = true;
+                        lb_open_for_writing = true;
                     }
                     else
                     {
-                        flag = false;
+                        lb_open_for_writing = false;
                     }
                 }
-                if (flag)
+                if (lb_open_for_writing)
                 {
                     try
                     {
@@ -264,7 +262,7 @@ namespace VizBin
         /// </summary>
         private static byte[] getArrayAtOffset(string vs_filename, OffsetStruct vo_struct)
         {
-            byte[] array = null;
+            byte[] lab_bytes = null;
             checked
             {
                 if (vo_struct == null)
@@ -275,15 +273,15 @@ namespace VizBin
                 {
                     throw new ArgumentException("Invalid File: " + vs_filename);
                 }
-                array = new byte[vo_struct.getEnd() - vo_struct.getStart()];
-                FileStream rOFileStream = Controller.getROFileStream(vs_filename);
-                if (rOFileStream != null && rOFileStream.CanRead)
+                lab_bytes = new byte[vo_struct.getEnd() - vo_struct.getStart()];
+                FileStream lo_fs = Controller.getROFileStream(vs_filename);
+                if (lo_fs != null && lo_fs.CanRead)
                 {
-                    rOFileStream.Position = vo_struct.getStart();
-                    rOFileStream.Read(array, 0, array.Length);
+                    lo_fs.Position = vo_struct.getStart();
+                    lo_fs.Read(lab_bytes, 0, lab_bytes.Length);
                 }
-                Controller.close(rOFileStream);
-                return array;
+                Controller.close(lo_fs);
+                return lab_bytes;
             }
         }
 
@@ -308,40 +306,40 @@ namespace VizBin
                 }
                 // Checked multiply: both sides are at most 65535, so the product can overflow int
                 // and throw.
-                long num = (long)(vn_height * vn_width);
-                FileInfo fileInfo = new FileInfo(this.is_input_file);
-                if (fileInfo.Length < num)
+                long ln_chunk_size = vn_height * vn_width;
+                FileInfo lo_file_info = new FileInfo(this.is_input_file);
+                if (lo_file_info.Length < ln_chunk_size)
                 {
-                    num = fileInfo.Length;
+                    ln_chunk_size = lo_file_info.Length;
                 }
                 // The stride between sampled bytes. For example, a 1,000,000-byte file on a 100 x
                 // 50 map gives 5000 samples and a stride of 200, so the bytes at offsets 0, 200,
                 // 400 and so on are read. A file no larger than the map keeps a stride of 1.
-                long num2 = 1;
-                if (num < fileInfo.Length && fileInfo.Length > 0)
+                long ln_step = 1;
+                if (ln_chunk_size < lo_file_info.Length && lo_file_info.Length > 0)
                 {
-                    num2 = fileInfo.Length / num;
+                    ln_step = lo_file_info.Length / ln_chunk_size;
                 }
-                byte[] array = new byte[num];
+                byte[] lab_bytes = new byte[ln_chunk_size];
                 Image result = null;
-                FileStream rOFileStream = Controller.getROFileStream(this.is_input_file);
-                if (rOFileStream != null)
+                FileStream lo_fs = Controller.getROFileStream(this.is_input_file);
+                if (lo_fs != null)
                 {
-                    long num3 = rOFileStream.Position;
-                    int num4 = 0;
-                    // Stops when num samples are taken or the position passes the end of the file.
+                    long ln_position = lo_fs.Position;
+                    int ln_byte_count = 0;
+                    // Stops when all samples are taken or the position passes the end of the file.
                     // Samples not reached stay 0.
-                    while (num3 <= rOFileStream.Length && num4 < num && rOFileStream.CanRead)
+                    while (ln_position <= lo_fs.Length && ln_byte_count < ln_chunk_size && lo_fs.CanRead)
                     {
-                        array[num4] = (byte)rOFileStream.ReadByte();
-                        num4 += 1;
-                        num3 += num2;
-                        rOFileStream.Position = num3;
+                        lab_bytes[ln_byte_count] = (byte)lo_fs.ReadByte();
+                        ln_byte_count += 1;
+                        ln_position += ln_step;
+                        lo_fs.Position = ln_position;
                     }
-                    Controller.close(rOFileStream);
+                    Controller.close(lo_fs);
                 }
                 // The processor is given one more row than the height requested.
-                result = vo_img_proc.getOverviewImage(array, vn_width, vn_height + 1);
+                result = vo_img_proc.getOverviewImage(lab_bytes, vn_width, vn_height + 1);
                 return result;
             }
         }
@@ -457,8 +455,8 @@ namespace VizBin
         /// </summary>
         internal string getSearchResults(string vs_search)
         {
-            byte[] byteString = Controller.getArrayAtOffset(this.is_input_file, this.IO_TABLE.getCell(this.in_row, this.in_col));
-            bool flag = false;
+            byte[] lab_chunk = Controller.getArrayAtOffset(this.is_input_file, this.IO_TABLE.getCell(this.in_row, this.in_col));
+            bool lb_parsed = false;
             byte[] vab_bytes_to_find = null;
             byte b;
             try
@@ -468,7 +466,7 @@ namespace VizBin
 				{
 					b
 				};
-                flag = true;
+                lb_parsed = true;
             }
             catch (Exception)
             {
@@ -479,33 +477,33 @@ namespace VizBin
 					{
 						b
 					};
-                    flag = true;
+                    lb_parsed = true;
                 }
             }
-            if (!flag)
+            if (!lb_parsed)
             {
                 // Each character becomes one byte. Convert.ToByte throws OverflowException for a
                 // character above 255.
-                char[] array = vs_search.ToCharArray();
-                vab_bytes_to_find = new byte[array.Length];
+                char[] ac_chars = vs_search.ToCharArray();
+                vab_bytes_to_find = new byte[ac_chars.Length];
                 checked
                 {
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < ac_chars.Length; i++)
                     {
-                        vab_bytes_to_find[i] = Convert.ToByte(array[i]);
+                        vab_bytes_to_find[i] = Convert.ToByte(ac_chars[i]);
                     }
                 }
             }
             DefaultSearch defaultSearch = new DefaultSearch();
             // The raw input string is passed as the descriptor that labels each result.
-            ICollection<SearchResult> results = defaultSearch.getResults(vs_search, vab_bytes_to_find, byteString);
-            StringBuilder stringBuilder = new StringBuilder("Search Results:");
-            foreach (SearchResult current in results)
+            ICollection<SearchResult> results = defaultSearch.getResults(vs_search, vab_bytes_to_find, lab_chunk);
+            StringBuilder lo_builder = new StringBuilder("Search Results:");
+            foreach (SearchResult lo_result in results)
             {
-                stringBuilder.Append(Environment.NewLine);
-                stringBuilder.Append(current.ToString());
+                lo_builder.Append(Environment.NewLine);
+                lo_builder.Append(lo_result.ToString());
             }
-            return stringBuilder.ToString();
+            return lo_builder.ToString();
         }
 
         /// <summary>
@@ -516,47 +514,47 @@ namespace VizBin
             OffsetStruct cell = this.IO_TABLE.getCell(this.in_row, this.in_col);
             checked
             {
-                byte[] array = new byte[cell.getEnd() - cell.getStart()];
-                FileStream rOFileStream = Controller.getROFileStream(this.is_input_file);
-                if (rOFileStream != null && rOFileStream.CanRead)
+                byte[] lab_bytes = new byte[cell.getEnd() - cell.getStart()];
+                FileStream lo_fs = Controller.getROFileStream(this.is_input_file);
+                if (lo_fs != null && lo_fs.CanRead)
                 {
-                    rOFileStream.Position = cell.getStart();
-                    rOFileStream.Read(array, 0, array.Length);
+                    lo_fs.Position = cell.getStart();
+                    lo_fs.Read(lab_bytes, 0, lab_bytes.Length);
                 }
-                Controller.close(rOFileStream);
-                ICollection<SearchResult> collection = this.io_parser.parse(array);
-                StringBuilder stringBuilder = new StringBuilder("Magic Search Results:\n");
-                if (collection.Count > 0)
+                Controller.close(lo_fs);
+                ICollection<SearchResult> lo_results = this.io_parser.parse(lab_bytes);
+                StringBuilder lo_builder = new StringBuilder("Magic Search Results:\n");
+                if (lo_results.Count > 0)
                 {
-                    foreach (SearchResult current in collection)
+                    foreach (SearchResult lo_result in lo_results)
                     {
-                        stringBuilder.Append("\n" + current.ToString());
+                        lo_builder.Append("\n" + lo_result.ToString());
                     }
                 }
                 else
                 {
-                    stringBuilder.Append("No Results for Current byte chunk");
+                    lo_builder.Append("No Results for Current byte chunk");
                 }
-                return stringBuilder.ToString();
+                return lo_builder.ToString();
             }
         }
 
         internal string getOffsetDisplayString()
         {
-            StringBuilder stringBuilder = new StringBuilder("Bytes: ");
+            StringBuilder lo_builder = new StringBuilder("Bytes: ");
             OffsetStruct cell = this.IO_TABLE.getCell(this.in_row, this.in_col);
             checked
             {
                 // If there is no cell, only "Bytes: " is returned.
                 if (cell != null)
                 {
-                    stringBuilder.Append(cell.getStart());
-                    stringBuilder.Append(" to ");
-                    stringBuilder.Append(cell.getEnd());
-                    stringBuilder.Append(" of ");
-                    stringBuilder.Append(new FileInfo(this.is_input_file).Length);
+                    lo_builder.Append(cell.getStart());
+                    lo_builder.Append(" to ");
+                    lo_builder.Append(cell.getEnd());
+                    lo_builder.Append(" of ");
+                    lo_builder.Append(new FileInfo(this.is_input_file).Length);
                 }
-                return stringBuilder.ToString();
+                return lo_builder.ToString();
             }
         }
 
@@ -571,8 +569,8 @@ namespace VizBin
         /// </summary>
         internal string getHex(DirectionalEnum ve_direction)
         {
-            int num = this.in_row;
-            int num2 = this.in_col;
+            int ln_row = this.in_row;
+            int ln_col = this.in_col;
             checked
             {
                 switch (ve_direction)
@@ -580,33 +578,33 @@ namespace VizBin
                     case DirectionalEnum.CENTER:
                         break;
                     case DirectionalEnum.UP:
-                        if (num > 0)
+                        if (ln_row > 0)
                         {
-                            num--;
+                            ln_row--;
                         }
                         break;
                     case DirectionalEnum.DOWN:
-                        if (this.IO_TABLE.getRowCount() - 1 > num)
+                        if (this.IO_TABLE.getRowCount() - 1 > ln_row)
                         {
-                            num++;
+                            ln_row++;
                         }
                         break;
                     case DirectionalEnum.LEFT:
-                        if (num2 > 0)
+                        if (ln_col > 0)
                         {
-                            num2--;
+                            ln_col--;
                         }
                         break;
                     case DirectionalEnum.RIGHT:
-                        if (this.IO_TABLE.getColumnCount(num) - 1 > num2)
+                        if (this.IO_TABLE.getColumnCount(ln_row) - 1 > ln_col)
                         {
-                            num2++;
+                            ln_col++;
                         }
                         break;
                     default:
                         throw new ArgumentException("Unrecognized Directional Enum: " + ve_direction);
                 }
-                OffsetStruct cell = this.IO_TABLE.getCell(num, num2);
+                OffsetStruct cell = this.IO_TABLE.getCell(ln_row, ln_col);
                 string result = null;
                 if (cell != null)
                 {
@@ -641,31 +639,29 @@ namespace VizBin
                 {
                     throw new ArgumentException("String filename cannot be null or an invalid file");
                 }
-                byte[] array = Controller.getArrayAtOffset(vs_filename, vo_struct);
-                StringBuilder stringBuilder = new StringBuilder();
-                StringBuilder stringBuilder2 = new StringBuilder();
-                StringBuilder stringBuilder3 = new StringBuilder();
+                byte[] lab_bytes = Controller.getArrayAtOffset(vs_filename, vo_struct);
+                StringBuilder lo_builder = new StringBuilder();
+                StringBuilder lo_byte_builder = new StringBuilder();
+                StringBuilder lo_char_builder = new StringBuilder();
                 // Each line shows a 1-based byte range, 7 bytes in hex, and 7 printable
                 // characters, with '.' for the rest.
-                long num = vo_struct.getStart();
-                int num2 = 0;
+                long ln_offset = vo_struct.getStart();
+                int ln_line_count = 0;
                 // The labels are zero-padded to the digit count of the chunk end. For example, end
                 // 480000 gives 6 digits, labels like "000001 - 000007", and a label column of 6 *
                 // 2 + 4 = 16.
-                int length = vo_struct.getEnd().ToString().Length;
-                long num3 = (long)(length * 2);
-                num3 += 4L;
-                int totalWidth = Convert.ToInt32(num3);
-                StringBuilder stringBuilder4 = new StringBuilder();
-                for (int i = 0; i < length; i++)
+                int ln_digits = vo_struct.getEnd().ToString().Length;
+                int totalWidth = ln_digits * 2 + 4;
+                StringBuilder lo_digits_format = new StringBuilder();
+                for (int i = 0; i < ln_digits; i++)
                 {
-                    stringBuilder4.Append("0");
+                    lo_digits_format.Append("0");
                 }
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < lab_bytes.Length; i++)
                 {
-                    byte b = array[i];
-                    stringBuilder2.Append(Convert.ToString(b, 16).PadLeft(2, '0'));
-                    stringBuilder2.Append(' ');
+                    byte b = lab_bytes[i];
+                    lo_byte_builder.Append(Convert.ToString(b, 16).PadLeft(2, '0'));
+                    lo_byte_builder.Append(' ');
                     // Each byte maps straight to the char with the same code, so values 128 to 255
                     // are tested as Latin-1 characters.
                     char c = Convert.ToChar(b);
@@ -673,26 +669,26 @@ namespace VizBin
                     {
                         c = '.';
                     }
-                    stringBuilder3.Append(c);
-                    stringBuilder3.Append(' ');
-                    num2++;
+                    lo_char_builder.Append(c);
+                    lo_char_builder.Append(' ');
+                    ln_line_count++;
                     // A line is flushed after 7 bytes or at the last byte, so the final line may
                     // be shorter.
-                    if (num2 >= 7 || i + 1 >= array.Length)
+                    if (ln_line_count >= 7 || i + 1 >= lab_bytes.Length)
                     {
-                        string str = (num + 1L).ToString(stringBuilder4.ToString()) + " - " + (num + (long)num2).ToString(stringBuilder4.ToString());
-                        stringBuilder.Append(str.PadRight(totalWidth, ' '));
-                        num += (long)num2;
+                        string s_label = (ln_offset + 1L).ToString(lo_digits_format.ToString()) + " - " + (ln_offset + ln_line_count).ToString(lo_digits_format.ToString());
+                        lo_builder.Append(s_label.PadRight(totalWidth, ' '));
+                        ln_offset += ln_line_count;
                         // Seven bytes take 21 hex characters, so padding to 25 right-aligns them.
                         // The text column takes 14 characters and is padded to 20.
-                        stringBuilder.Append(stringBuilder2.ToString().PadLeft(25, ' '));
-                        stringBuilder2 = new StringBuilder();
-                        stringBuilder.AppendLine(stringBuilder3.ToString().PadLeft(20, ' '));
-                        stringBuilder3 = new StringBuilder();
-                        num2 = 0;
+                        lo_builder.Append(lo_byte_builder.ToString().PadLeft(25, ' '));
+                        lo_byte_builder = new StringBuilder();
+                        lo_builder.AppendLine(lo_char_builder.ToString().PadLeft(20, ' '));
+                        lo_char_builder = new StringBuilder();
+                        ln_line_count = 0;
                     }
                 }
-                return stringBuilder.ToString();
+                return lo_builder.ToString();
             }
         }
 
@@ -722,9 +718,9 @@ namespace VizBin
                     throw new NullReferenceException("Offset Struct cannot be null");
                 }
                 Image result = null;
-                byte[] array = Controller.getArrayAtOffset(vs_filename, vo_struct);
+                byte[] lab_bytes = Controller.getArrayAtOffset(vs_filename, vo_struct);
                 // As in the overview, one extra row beyond the stored height is passed.
-                result = vo_img_proc.getImage(array, vo_size.Width, vo_size.Height + 1);
+                result = vo_img_proc.getImage(lab_bytes, vo_size.Width, vo_size.Height + 1);
                 return result;
             }
         }
@@ -765,8 +761,8 @@ namespace VizBin
             }
             else
             {
-                string a = vs_string_to_test.Trim();
-                if (a.Length == 0)
+                string s_trimmed = vs_string_to_test.Trim();
+                if (s_trimmed.Length == 0)
                 {
                     result = false;
                 }
@@ -804,9 +800,9 @@ namespace VizBin
             // Blank text is replaced so the box is never empty. The console still gets the
             // original message, even if it is null.
             string text = (vs_message != null && vs_message.Trim().Length > 0) ? vs_message : "<Missing Text>";
-            string str = (vs_title != null && vs_title.Trim().Length > 0) ? vs_title : "";
+            string s_title = (vs_title != null && vs_title.Trim().Length > 0) ? vs_title : "";
             Console.WriteLine(vs_message);
-            return MessageBox.Show(text, "Binary Visualizer - " + str, vo_buttons);
+            return MessageBox.Show(text, "Binary Visualizer - " + s_title, vo_buttons);
         }
 
         internal static string getFileNameFromUser(bool vb_file_exists)
