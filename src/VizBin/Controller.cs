@@ -21,9 +21,9 @@ namespace VizBin
     internal class Controller
     {
         /// <summary>
-        /// Used as the upper limit for both width and height, not only height.
+        /// The upper limit for both width and height.
         /// </summary>
-        private static long XL_MAX_HEIGHT = 65535;
+        private static long XL_MAX_DIMENSION = 65535;
         private string is_input_file;
         private static IDictionary<string, AbstractImageProcessor> xo_names2procs = new Dictionary<string, AbstractImageProcessor>();
         private int in_row = 0;
@@ -58,7 +58,7 @@ namespace VizBin
 
         internal bool isInputFileSet()
         {
-            return (this.is_input_file != null) ? true : false;
+            return this.is_input_file != null;
         }
 
         internal bool setInputFilename(String vs_filename)
@@ -292,11 +292,11 @@ namespace VizBin
         {
             checked
             {
-                if (vn_width < 1 || (long)vn_width > Controller.XL_MAX_HEIGHT)
+                if (vn_width < 1 || vn_width > Controller.XL_MAX_DIMENSION)
                 {
                     throw new ArgumentException("Width must be between 1 and 655355. Invalid width: " + vn_width);
                 }
-                if (vn_height < 1 || (long)vn_height > Controller.XL_MAX_HEIGHT)
+                if (vn_height < 1 || vn_height > Controller.XL_MAX_DIMENSION)
                 {
                     throw new ArgumentException("Height must be between 1 and 65535. Invalid height: " + vn_height);
                 }
@@ -623,13 +623,13 @@ namespace VizBin
         {
             checked
             {
-                if (vo_size.Height < 1 || (long)vo_size.Height > Controller.XL_MAX_HEIGHT)
+                if (vo_size.Height < 1 || vo_size.Height > Controller.XL_MAX_DIMENSION)
                 {
-                    throw new ArgumentException("Height must be between 1 and " + Controller.XL_MAX_HEIGHT);
+                    throw new ArgumentException("Height must be between 1 and " + Controller.XL_MAX_DIMENSION);
                 }
-                if (vo_size.Width < 1 || (long)vo_size.Width > Controller.XL_MAX_HEIGHT)
+                if (vo_size.Width < 1 || vo_size.Width > Controller.XL_MAX_DIMENSION)
                 {
-                    throw new ArgumentException("Width must be between 1 and " + Controller.XL_MAX_HEIGHT);
+                    throw new ArgumentException("Width must be between 1 and " + Controller.XL_MAX_DIMENSION);
                 }
                 if (vo_struct == null)
                 {
@@ -697,11 +697,11 @@ namespace VizBin
         {
             checked
             {
-                if (vo_size.Width <= 0 || (long)vo_size.Width > Controller.XL_MAX_HEIGHT)
+                if (vo_size.Width <= 0 || vo_size.Width > Controller.XL_MAX_DIMENSION)
                 {
                     throw new ArgumentException("Width: " + vo_size.Width + " is invalid. Width must be between 1 and 65535");
                 }
-                if (vo_size.Height <= 0 || (long)vo_size.Height > Controller.XL_MAX_HEIGHT)
+                if (vo_size.Height <= 0 || vo_size.Height > Controller.XL_MAX_DIMENSION)
                 {
                     throw new ArgumentException("Height: " + vo_size.Height + " is invalid. Height must be between 1 and 65535");
                 }

@@ -26,7 +26,7 @@ namespace binviz
 		/// Upper limit for both width and height, 65535, checked before any image or hex view is
 		/// built.
 		/// </summary>
-		private static long XL_MAX_HEIGHT = 0xFFFF;
+		private static long XL_MAX_DIMENSION = 0xFFFF;
 
 		/// <summary>
 		/// Static, so the processors found by reflection are built once per process and shared by
@@ -280,12 +280,12 @@ namespace binviz
 
 		internal Image getBinaryMap(int vn_width, int vn_height, AbstractImageProcessor vo_img_proc)
 		{
-			if ((vn_width < 1) || (vn_width > Controller.XL_MAX_HEIGHT))
+			if ((vn_width < 1) || (vn_width > Controller.XL_MAX_DIMENSION))
 			{
 				throw new ArgumentException("Width must be between 1 and 655355. Invalid width: " + vn_width);
 			}
 
-			if ((vn_height < 1) || (vn_height > Controller.XL_MAX_HEIGHT))
+			if ((vn_height < 1) || (vn_height > Controller.XL_MAX_DIMENSION))
 			{
 				throw new ArgumentException("Height must be between 1 and 65535. Invalid height: " + vn_height);
 			}
@@ -490,14 +490,14 @@ namespace binviz
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private static string[] getHex(string vs_filename, Size vo_size, OffsetStruct vo_struct)
 		{
-			if ((Controller.XL_MAX_HEIGHT < vo_size.Height) || (vo_size.Height < 1))
+			if ((Controller.XL_MAX_DIMENSION < vo_size.Height) || (vo_size.Height < 1))
 			{
-				throw new ArgumentException("Height must be between 1 and " + Controller.XL_MAX_HEIGHT);
+				throw new ArgumentException("Height must be between 1 and " + Controller.XL_MAX_DIMENSION);
 			}
 
-			if ((Controller.XL_MAX_HEIGHT < vo_size.Width) || (vo_size.Width < 1))
+			if ((Controller.XL_MAX_DIMENSION < vo_size.Width) || (vo_size.Width < 1))
 			{
-				throw new ArgumentException("Width must be between 1 and " + Controller.XL_MAX_HEIGHT);
+				throw new ArgumentException("Width must be between 1 and " + Controller.XL_MAX_DIMENSION);
 			}
 
 			if (null == vo_struct)
@@ -558,12 +558,12 @@ namespace binviz
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		private static Image getImage(string vs_filename, AbstractImageProcessor vo_img_proc, Size vo_size, OffsetStruct vo_struct)
 		{
-			if ((vo_size.Width <= 0) || (Controller.XL_MAX_HEIGHT < vo_size.Width))
+			if ((vo_size.Width <= 0) || (Controller.XL_MAX_DIMENSION < vo_size.Width))
 			{
 				throw new ArgumentException(String.Format("Width: {0} is invalid. Width must be between 1 and 65535", vo_size.Width));
 			}
 
-			if ((vo_size.Height <= 0) || (Controller.XL_MAX_HEIGHT < vo_size.Height))
+			if ((vo_size.Height <= 0) || (Controller.XL_MAX_DIMENSION < vo_size.Height))
 			{
 				throw new ArgumentException(String.Format("Height: {0} is invalid. Height must be between 1 and 65535", vo_size.Height));
 			}
