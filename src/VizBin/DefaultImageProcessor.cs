@@ -74,12 +74,12 @@ namespace VizBin
         private static Bitmap createImage(byte[] vab_bytes, int vn_width, int vn_height, bool vb_is_overview)
         {
 			// Validate the inputs
-			if (!(vn_width <= 65535 && vn_width >= 1))
+			if (!(vn_width <= ushort.MaxValue && vn_width >= 1))
 				throw new ArgumentException("Width cannot be greater than 65534 and less than 1");
 
 			// Both dimensions are accepted from 1 to 65535 inclusive. Anything outside throws
 			// before a Bitmap is allocated.
-			if (!(vn_height <= 65535 && vn_height >= 1))
+			if (!(vn_height <= ushort.MaxValue && vn_height >= 1))
 				throw new ArgumentException("Height cannot be greater than 65534 and less than 1");
 
 			// Null or empty input is rejected before any Bitmap is allocated.
