@@ -81,7 +81,7 @@ namespace VizBin
 			// Ends as the highest count of any single byte value. It starts at 1 because a value
 			// seen only once never reaches the increment branch. Example: bytes 41 41 42 give
 			// counts {41:2, 42:1} and a maximum of 2.
-			int XnDataIndex = 1;
+			int XnMaxCount = 1;
 			foreach (byte XchCurrentByte in vab_bytes)
 			{
 				if (XoCounts.ContainsKey(XchCurrentByte))
@@ -90,8 +90,8 @@ namespace VizBin
 					TempCount++;
 					// The running maximum is kept during counting, so no second pass over the
 					// dictionary is needed.
-					if (TempCount > XnDataIndex)
-						XnDataIndex = TempCount;
+					if (TempCount > XnMaxCount)
+						XnMaxCount = TempCount;
 					XoCounts[XchCurrentByte] = TempCount;
 				}
 				else
@@ -103,7 +103,7 @@ namespace VizBin
 
 			// This is to make it easier to plot
 			// and in some instances obtain a color
-			IDictionary<int, Color> XoColorMap = new Dictionary<int, Color>(XnDataIndex);
+			IDictionary<int, Color> XoColorMap = new Dictionary<int, Color>(XnMaxCount);
 
 
 			// We need to increase the intensity of the red
@@ -115,49 +115,44 @@ namespace VizBin
 			// R: Has the most significance [1, 255]
 			// G: Has the second most  significance [0, 255]
 			// B: Has the least significance [0, 255]
-			double XdByteFactor = 255 / XnDataIndex;
-
-			if (XdByteFactor == 0)
-				XdByteFactor = 255 % XnDataIndex;
-
 			// Red, green and blue form a base-256 counter with blue as the lowest digit. Count 1
 			// gives (0,0,1), count 255 gives (0,0,255) and count 256 gives (0,1,0). Once all three
 			// reach 255, every higher count stays white.
-			int XnXSpot = 0, XnYSpot = 0, XnZSpot = 0;
+			int XnRed = 0, XnGreen = 0, XnBlue = 0;
 
 
 			// Keys run from 1 to the maximum count. Every count that occurs therefore has a
 			// colour, and the lookup in the plotting loop never misses.
-			for (int XnI = 1; XnI <= XnDataIndex; XnI++)
+			for (int XnI = 1; XnI <= XnMaxCount; XnI++)
 			{
 				// We are basically stepping the color by one for each count,
 				// but we need to check for overflow and roll over the R, G, or B
 				// As necessary
 
-				if (XnZSpot < 255)
+				if (XnBlue < 255)
 				{
-					XnZSpot += 1;
+					XnBlue += 1;
 				}
 				else
 				{
-					if (XnYSpot < 255)
+					if (XnGreen < 255)
 					{
-						XnZSpot = 0;
-						XnYSpot += 1;
+						XnBlue = 0;
+						XnGreen += 1;
 					}
 					else
 					{
-						if (XnXSpot < 255)
+						if (XnRed < 255)
 						{
-							XnZSpot = 0;
-							XnYSpot = 0;
-							XnXSpot += 1;
+							XnBlue = 0;
+							XnGreen = 0;
+							XnRed += 1;
 						}
 					}
 				}
 
 				// Each XnI is added exactly once, so Add never meets a duplicate key.
-				XoColorMap.Add(XnI, Color.FromArgb(XnXSpot, XnYSpot, XnZSpot));
+				XoColorMap.Add(XnI, Color.FromArgb(XnRed, XnGreen, XnBlue));
 			}
 
 			// Let the actual plotting commence!

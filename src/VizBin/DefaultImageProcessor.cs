@@ -113,7 +113,7 @@ namespace VizBin
 					XoCurrentColor = Color.Red;
 				else if (XchByte == '\n' || XchByte == '\r')
 					XoCurrentColor = Color.Yellow;
-				else if ((int)XchByte >= 33 && (int)XchByte <= 126)
+				else if (XchByte >= 33 && XchByte <= 126)
 					XoCurrentColor = Color.Gray;
 				else
 					XoCurrentColor = Color.Gainsboro;

@@ -30,7 +30,7 @@ namespace VizBin
         /// all lengths are even. The dictionary is seeded with every distinct single byte before
         /// the phrase pass starts.
         /// </summary>
-        private static Bitmap createImage(byte[] vab_bytes, int vn_width, int vn_height, bool vab_overview)
+        private static Bitmap createImage(byte[] vab_bytes, int vn_width, int vn_height, bool vb_is_overview)
         {
             var iox_bitmap = new Bitmap(vn_width, vn_height);
             // Build the tree of bytes.
@@ -86,10 +86,9 @@ namespace VizBin
             int n_y = 0;
             foreach (String tokenVal in ico_tokens)
             {
-                var io_color = Color.Green;
                 // The colour is picked by phrase length in bytes minus one, so a one-byte token
                 // takes the first colour and the longest takes the last.
-                io_color = ico_colors.ElementAt(tokenVal.Length / 2 - 1);
+                var io_color = ico_colors.ElementAt(tokenVal.Length / 2 - 1);
                 for (int i = 0; i < tokenVal.Length / 2; i++)
                 {
 
