@@ -15,16 +15,16 @@ namespace VizBin.searcher
         /// </summary>
         private bool isEqual(byte[] vab_ref_bytes, byte[] vab_search_bytes)
         {
-            var isBoolean = vab_ref_bytes.Length == vab_search_bytes.Length;
-            if (isBoolean)
+            var b_equal = vab_ref_bytes.Length == vab_search_bytes.Length;
+            if (b_equal)
             {
-                for (int i = 0; i < vab_ref_bytes.Length && isBoolean; i++)
+                for (int i = 0; i < vab_ref_bytes.Length && b_equal; i++)
                 {
-                    isBoolean = vab_ref_bytes[i] == vab_search_bytes[i];
+                    b_equal = vab_ref_bytes[i] == vab_search_bytes[i];
                 }
 
             }
-            return isBoolean;
+            return b_equal;
         }
 
     }

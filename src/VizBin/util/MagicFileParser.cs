@@ -43,12 +43,12 @@ namespace VizBin.util
         }
         private class PredicateWrapper
         {
-            byte b = 0x00;
+            byte ib_byte = 0x00;
             MagicFileRecord.CompareType ie_comp_type = MagicFileRecord.CompareType.EQ;
 
-            internal PredicateWrapper(byte vb, MagicFileRecord.CompareType ve_comp_type)
+            internal PredicateWrapper(byte vb_byte, MagicFileRecord.CompareType ve_comp_type)
             {
-                b = vb;
+                ib_byte = vb_byte;
                 this.ie_comp_type = ve_comp_type;
             }
 
@@ -56,7 +56,7 @@ namespace VizBin.util
             /// Only EQ, GT and LT can give true. GT and LT compare the candidate against the stored
             /// byte, so GT matches bytes greater than the stored one, as the multi-byte check does.
             /// </summary>
-            internal bool Matches(byte vb)
+            internal bool Matches(byte vb_byte)
             {
                 bool b_ret = false;
 
@@ -72,15 +72,15 @@ namespace VizBin.util
                         break;
 
                     case MagicFileRecord.CompareType.EQ:
-                        b_ret = b == vb;
+                        b_ret = ib_byte == vb_byte;
                         break;
 
                     case MagicFileRecord.CompareType.GT:
-                        b_ret = vb > b;
+                        b_ret = vb_byte > ib_byte;
                         break;
 
                     case MagicFileRecord.CompareType.LT:
-                        b_ret = vb < b;
+                        b_ret = vb_byte < ib_byte;
                         break;
 
                     case MagicFileRecord.CompareType.NOT:
@@ -103,11 +103,8 @@ namespace VizBin.util
         {
             if (vab_bytes == null || vab_bytes.Length < 1) throw new ArgumentException("Byte array cannot be null or empty");
             ICollection<SearchResult> xo_ret = new LinkedList<SearchResult>();
-            var n_record = 0;
             foreach (var xo_record in IO_RECORDS)
             {
-
-                n_record++;
                 if (xo_record.ComparitorType == MagicFileRecord.CompareType.ANY) continue;
                 switch (xo_record.Type)
                 {
@@ -225,19 +222,19 @@ namespace VizBin.util
             // Sized for the worst case where every byte matches, then trimmed to the hit count.
             var xn_ret = new int[vab_bytes.Length];
             var n_top = 0;
-            var n_placeholder = 0;
+            var n_hits = 0;
             var xo_wrap = new PredicateWrapper(vb_byte, ve_comp_type);
             do
             {
                 n_top = Array.FindIndex(vab_bytes, n_top, xo_wrap.Matches);
                 if (n_top > -1)
                 {
-                    xn_ret[n_placeholder] = n_top;
-                    n_placeholder++;
+                    xn_ret[n_hits] = n_top;
+                    n_hits++;
                     n_top++;
                 }
             } while (n_top > -1);
-            Array.Resize(ref xn_ret, n_placeholder);
+            Array.Resize(ref xn_ret, n_hits);
             return xn_ret;
         }
 

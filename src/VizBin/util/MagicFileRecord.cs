@@ -173,20 +173,17 @@ namespace VizBin.util
             }
             else
             {
-                var bfound = false;
+                var b_found = false;
                 foreach (RecordType o_enum in System.Enum.GetValues(o_type))
                 {
                     if (xas_pieces[n_index].StartsWith(o_enum.ToString(), StringComparison.CurrentCultureIgnoreCase))
                     {
-
-                        var ix = xas_pieces[n_index].IndexOf(o_enum.ToString(), StringComparison.CurrentCultureIgnoreCase);
-                        var xs_remainder = xas_pieces[n_index].Substring(ix + o_enum.ToString().Length);
                         x_ret.e_rtype = o_enum;
-                        bfound = true;
+                        b_found = true;
                         break;
                     }
                 }
-                b_failed = !bfound;
+                b_failed = !b_found;
             }
             n_index++;
 
@@ -302,8 +299,7 @@ namespace VizBin.util
                     case RecordType.REGEX:
                         try
                         {
-                            var xo_regex = new Regex(xas_pieces[n_index]);
-                            x_ret.io_regex = xo_regex;
+                            x_ret.io_regex = new Regex(xas_pieces[n_index]);
                         }
                         catch (Exception e)
                         {
@@ -385,10 +381,10 @@ namespace VizBin.util
 
         public override String ToString()
         {
-            var x_xret = new StringBuilder("MagicFileRecord: ");
-            x_xret.Append(Type.ToString());
-            x_xret.Append(" " + Message);
-            return x_xret.ToString();
+            var x_sb = new StringBuilder("MagicFileRecord: ");
+            x_sb.Append(Type.ToString());
+            x_sb.Append(" " + Message);
+            return x_sb.ToString();
         }
         /// <summary>
         /// The base a numeric test value is written in: 10 for decimal digits with an optional
