@@ -99,14 +99,10 @@ namespace VizBin {
       MainForm.fillFormatTable();
       // The combo box is sorted, so its displayed order can differ from the array order.
       xo_format_select.Items.AddRange(xas_names);
-      // The combo box takes object items, so the names are copied into an object array before
-      // adding.
       string[] as_names = Controller.getImageProcessorNames();
-      object[] ao_names = new object[as_names.Length];
-      System.Array.Copy(as_names, ao_names, as_names.Length);
       // Setting SelectedIndex below raises SelectedIndexChanged. No file is loaded yet at that
       // point, so the update methods do nothing.
-      xo_processors_select.Items.AddRange(ao_names);
+      xo_processors_select.Items.AddRange(as_names);
       // if there is at least one name
       xo_processors_select.SelectedIndex = as_names.Length > 0 ? 0 : -1;
       // Selecting by string works only because "TIFF" is one of the names just added.

@@ -61,14 +61,9 @@ namespace binviz
             InitializeComponent();
             // The table is filled before the combo is populated so every listed name has a format.
             fillFormatTable();
-            Object[] itemArray = new Object[xas_names.Length];
-            for (int i = 0; i < xas_names.Length; i++)
-                itemArray[i] = xas_names[i];
-            xo_format_select.Items.AddRange(itemArray);
+            xo_format_select.Items.AddRange(xas_names);
             String[] imageProcessorNames = Controller.getImageProcessorNames();
-            Object[] iProssArr = new Object[imageProcessorNames.Length];
-            Array.Copy(imageProcessorNames, iProssArr, imageProcessorNames.Length);
-            xo_processors_select.Items.AddRange(iProssArr);
+            xo_processors_select.Items.AddRange(imageProcessorNames);
             // The assignment raises SelectedIndexChanged, but no file is loaded yet, so updateMap
             // and updateImage do nothing.
             xo_processors_select.SelectedIndex = imageProcessorNames.Length > 0 ? 0 : -1;
@@ -171,11 +166,11 @@ namespace binviz
                 // getImage has already moved to the drawn chunk, so the hex view shows it at CENTER.
                 updateHexForm(DirectionalEnum.CENTER);
                 io_chunk_lbl.Text = o_controller.getOffsetDisplayString();
-                String mResults = o_controller.getMagicSearchResults();
+                String s_results = o_controller.getMagicSearchResults();
                 // One Label in the empty lower half of the detail panel, reused on every update.
                 if (detailPanel.Panel2.Controls.Count == 0)
                     detailPanel.Panel2.Controls.Add(new Label { Dock = DockStyle.Fill });
-                detailPanel.Panel2.Controls[0].Text = mResults;
+                detailPanel.Panel2.Controls[0].Text = s_results;
                 enableUI();
             }
         }
@@ -184,8 +179,8 @@ namespace binviz
         {
             if (o_controller.isInputFileSet())
             {
-                String[] s_hex_false = o_controller.getHex(ve_denum);
-                o_hexform.setText(s_hex_false);
+                String[] as_hex = o_controller.getHex(ve_denum);
+                o_hexform.setText(as_hex);
             }
         }
 
