@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.IO;
-using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Reflection;
@@ -102,7 +101,7 @@ namespace binviz
 			// A file shorter than one section gets a single section covering the whole file.
 			if (lo_file_info.Length < ln_chunk_size)
 			{
-				ln_chunk_size = (int)lo_file_info.Length;
+				ln_chunk_size = lo_file_info.Length;
 			}
 
 			IO_TABLE.initTable(ln_chunk_size, lo_file_info.Length);
@@ -131,10 +130,6 @@ namespace binviz
 			// names.
 			if (Controller.xo_names2procs.Keys.Count < 1)
 			{
-				//http://msdn.microsoft.com/en-us/library/2s07b999.aspx
-				Process lo_current_process = Process.GetCurrentProcess();
-				string vs_process_path = lo_current_process.MainModule.FileName;
-
 				// This may break if there is more than one image processor defined in the same file/dll as the other image processors.
 				Type lo_super_class = typeof(AbstractImageProcessor);
 				Assembly lo_assembly = Assembly.GetAssembly(lo_super_class);
