@@ -23,7 +23,7 @@ namespace binviz {
 
 	
 
-private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
+private Bitmap createImage(byte[] bytes, int width, int height, bool vb_is_overview)
 {
     Bitmap vo_bmp = new Bitmap(width, height);
     // Maps each pattern, written as concatenated two-digit lowercase hex, to a code. It is seeded
@@ -42,7 +42,7 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
     }
 
     int pos = 0;
-    int long_ = 0;
+    int n_longest = 0;
     while (pos < bytes.Length)
     {
         byte vb_byte = bytes[pos];
@@ -71,17 +71,17 @@ private Bitmap createImage(byte[] bytes, int width, int height, bool cheat)
         compressed.Add(index[vs_str]);
         pos++;
 
-        if (long_ < vs_str.Length) long_ = vs_str.Length;
+        if (n_longest < vs_str.Length) n_longest = vs_str.Length;
     }
 
     ICollection<Color> colors = new LinkedList<Color>();
-    // Long_ is at least 2 whenever the input has two or more bytes, so the division is safe. For
-    // example, a longest pattern of 5 gives a step of 51 and colours from red (255,0,0) to
+    // n_longest is at least 2 whenever the input has two or more bytes, so the division is safe.
+    // For example, a longest pattern of 5 gives a step of 51 and colours from red (255,0,0) to
     // (51,0,204).
-    int multi = 255 / long_;
-    for (int i = 0; i < long_; ++i)
+    int n_step = 255 / n_longest;
+    for (int i = 0; i < n_longest; ++i)
     {
-        colors.Add(Color.FromArgb(255 - multi * i, 0, multi * i));
+        colors.Add(Color.FromArgb(255 - n_step * i, 0, n_step * i));
     }
 
     // One before the first column, so the first code lands in column 0.
