@@ -23,18 +23,17 @@ namespace binviz
                 throw new ArgumentException("Total bytes must be at least 1 byte");
             IO_MAP.Clear();
             long rem = vl_total_bytes % vl_read_length;
-            long td = (vl_total_bytes / vl_read_length);
+            long ln_chunks = (vl_total_bytes / vl_read_length);
             // Chunk count rounds up so a partial last chunk is counted; 10 bytes in 4-byte chunks
             // gives 3.
-            if (rem > 0) td++;
-            double sqrerdbl = Math.Sqrt(td);
-            // The square side is the truncated root, so the square holds at most td chunks; 10
-            // chunks give a 3 by 3 square with 1 chunk left over.
-            int sqrer = (int)sqrerdbl;
+            if (rem > 0) ln_chunks++;
+            // The square side is the truncated root, so the square holds at most ln_chunks chunks;
+            // 10 chunks give a 3 by 3 square with 1 chunk left over.
+            int n_side = (int)Math.Sqrt(ln_chunks);
             long start_cntr = 0;
-            for (int i = 0; i < sqrer; i++)
+            for (int i = 0; i < n_side; i++)
             {
-                for (int j = 0; j < sqrer; j++)
+                for (int j = 0; j < n_side; j++)
                 {
                     // Cells in the square are full length, but the last is clamped to the file end
                     // as in the leftover row.
@@ -48,19 +47,19 @@ namespace binviz
             // Add remaining bytes on their own row
             if (start_cntr < vl_total_bytes)
             {
-                // The leftover row is keyed sqrer, right below the square, so the row keys stay
+                // The leftover row is keyed n_side, right below the square, so the row keys stay
                 // contiguous.
-                int n_row_cntr = sqrer;
+                int n_row_cntr = n_side;
                 long l_rem_bytes = vl_total_bytes - start_cntr;
                 rem = l_rem_bytes % vl_read_length;
                 // Leftover chunk count rounded up; 9 leftover bytes in 4-byte chunks gives 3
                 // cells, the last covering 1 byte.
-                long rowCntr = rem > 0 ? l_rem_bytes / vl_read_length + 1 : l_rem_bytes / vl_read_length;
-                for (long colCntr = 0; colCntr < rowCntr && start_cntr < vl_total_bytes; colCntr++)
+                long l_cols = rem > 0 ? l_rem_bytes / vl_read_length + 1 : l_rem_bytes / vl_read_length;
+                for (long l_col = 0; l_col < l_cols && start_cntr < vl_total_bytes; l_col++)
                 {
                     long end = start_cntr + vl_read_length;
                     end = end <= vl_total_bytes ? end : vl_total_bytes;
-                    setCell(n_row_cntr, (int)colCntr, new OffsetStruct(start_cntr, end));
+                    setCell(n_row_cntr, (int)l_col, new OffsetStruct(start_cntr, end));
                     start_cntr = end;
                 }
             }
@@ -93,15 +92,15 @@ namespace binviz
                 throw new ArgumentException("Col cannot be less than 0");
             if (vn_row > IO_MAP.Count)
                 throw new ArgumentException("Row is greater than highest row number");
-            OffsetStruct o = null;
+            OffsetStruct o_struct = null;
             if (IO_MAP.ContainsKey(vn_row))
             {
                 IList<OffsetStruct> mapRow = IO_MAP[vn_row];
                 // A missing row or a column past the row's end returns null rather than throwing.
                 if (mapRow != null && mapRow.Count > vn_col)
-                    o = mapRow[vn_col];
+                    o_struct = mapRow[vn_col];
             }
-            return o;
+            return o_struct;
         }
 
         internal int getRowCount()
