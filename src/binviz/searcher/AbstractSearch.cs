@@ -54,17 +54,17 @@ namespace binviz.searcher
         /// </summary>
         private static Boolean isEqual(Byte[] vab_ref_bytes, Byte[] vab_search_bytes)
         {
-            Boolean isEqual = vab_ref_bytes.Length == vab_search_bytes.Length;
-            if (isEqual)
+            Boolean b_equal = vab_ref_bytes.Length == vab_search_bytes.Length;
+            if (b_equal)
             {
                 int i = 0;
-                while (isEqual && i < vab_ref_bytes.Length)
+                while (b_equal && i < vab_ref_bytes.Length)
                 {
-                    isEqual = vab_ref_bytes[i] == vab_search_bytes[i];
+                    b_equal = vab_ref_bytes[i] == vab_search_bytes[i];
                     i++;
                 }
             }
-            return isEqual;
+            return b_equal;
         }
     }
 }

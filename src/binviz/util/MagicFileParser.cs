@@ -64,23 +64,23 @@ namespace binviz.util {
 				case MagicFileRecord.RecordType.LEDATE:
 					// BitConverter uses the machine's byte order, so the search bytes follow the
 					// host's endianness and not the record type's.
-					var vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchDate.ToBinary());
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					var vab_serialized = BitConverter.GetBytes(vo_rec.SearchDate.ToBinary());
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				case MagicFileRecord.RecordType.LDATE:
 				case MagicFileRecord.RecordType.LELDATE:
-					vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchDate.ToBinary());
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					vab_serialized = BitConverter.GetBytes(vo_rec.SearchDate.ToBinary());
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				case MagicFileRecord.RecordType.LONG:
 				case MagicFileRecord.RecordType.LELONG:
-					vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchLong);
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					vab_serialized = BitConverter.GetBytes(vo_rec.SearchLong);
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				case MagicFileRecord.RecordType.SHORT:
 				case MagicFileRecord.RecordType.LESHORT:
-					vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchShort);
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					vab_serialized = BitConverter.GetBytes(vo_rec.SearchShort);
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				case MagicFileRecord.RecordType.REGEX:
 				case MagicFileRecord.RecordType.SEARCH:
@@ -98,13 +98,13 @@ namespace binviz.util {
 					break;
 				case MagicFileRecord.RecordType.ULONG:
 				case MagicFileRecord.RecordType.ULELONG:
-					vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchULong);
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					vab_serialized = BitConverter.GetBytes(vo_rec.SearchULong);
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				case MagicFileRecord.RecordType.USHORT:
 				case MagicFileRecord.RecordType.ULESHORT:
-					vab_serialized_date = BitConverter.GetBytes(vo_rec.SearchUShort);
-					addAll(vo_results, getResults(vab_serialized_date, vo_rec.Message, vab_bytes));
+					vab_serialized = BitConverter.GetBytes(vo_rec.SearchUShort);
+					addAll(vo_results, getResults(vab_serialized, vo_rec.Message, vab_bytes));
 					break;
 				}
 			}
@@ -174,8 +174,8 @@ namespace binviz.util {
 			if (vs_line == null) 
 				throw new ArgumentException("Parsed Line is null and shouldn't be! " +
 				                            "Error parsing Magic File");
-			Boolean vab_lines_valid = vs_line.StartsWith("#") || vs_line.Trim().Length <= 0;
-			if (!vab_lines_valid) {
+			Boolean vb_skip_line = vs_line.StartsWith("#") || vs_line.Trim().Length <= 0;
+			if (!vb_skip_line) {
 				MagicFileRecord vo_record = null;
 				// Lines starting with '>' or '&' are skipped, so only top-level tests become
 				// records. Comments and blank lines are dropped as well.
