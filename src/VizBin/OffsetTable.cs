@@ -49,37 +49,37 @@ namespace VizBin
 			// The side is the whole square root, rounded down, so the square block is never more
 			// than the row count; 7 ranges give a 2 by 2 block.
 			int ln_root_square = (int)System.Math.Sqrt(ln_rows);
-			long ll_actual_side = 0;
+			long ll_offset = 0;
 			for (int ln_row_cnt = 0; ln_row_cnt < ln_root_square; ln_row_cnt++)
 			{
 				for (int ln_col_cnt = 0; ln_col_cnt < ln_root_square; ln_col_cnt++)
 				{
 					// Cells run left to right, row by row, each starting where the previous ended,
 					// so the ranges are contiguous with no gaps. The last may be clipped to the total.
-					long ln_start = (ll_actual_side + vl_read_length);
-					if (ln_start > vl_total_bytes) ln_start = vl_total_bytes;
-					OffsetStruct o_struct = new OffsetStruct(ll_actual_side, ln_start);
-					ll_actual_side = ln_start;
+					long ln_end = (ll_offset + vl_read_length);
+					if (ln_end > vl_total_bytes) ln_end = vl_total_bytes;
+					OffsetStruct o_struct = new OffsetStruct(ll_offset, ln_end);
+					ll_offset = ln_end;
 					setCell(ln_row_cnt, ln_col_cnt, o_struct);
 				}
 			}
 			// Bytes left after the square go into one extra row at index equal to the side. With
 			// 20 bytes and length 3, the square covers 12 bytes, and the 8 left give three
 			// columns: 12-15, 15-18 and 18-20.
-			if (ll_actual_side < vl_total_bytes)
+			if (ll_offset < vl_total_bytes)
 			{
 				int ln_last_used_row = ln_root_square;
-				long ll_delta = vl_total_bytes - ll_actual_side;
+				long ll_delta = vl_total_bytes - ll_offset;
 				ll_modulus = ll_delta % vl_read_length;
 				long ll_cols = ll_modulus > 0 ? (ll_delta / vl_read_length + 1) : ll_delta / vl_read_length;
-				for (long ll_col_cnt = 0; ll_actual_side < vl_total_bytes && ll_col_cnt < ll_cols; ll_col_cnt++)
+				for (long ll_col_cnt = 0; ll_offset < vl_total_bytes && ll_col_cnt < ll_cols; ll_col_cnt++)
 				{
-					long ln_start = (ll_actual_side + vl_read_length);
+					long ln_end = (ll_offset + vl_read_length);
 					// The final range is clipped to the total, so it may be shorter than the read
 					// length.
-					if (ln_start > vl_total_bytes) ln_start = vl_total_bytes;
-					setCell(ln_last_used_row, (int)ll_col_cnt, new OffsetStruct(ll_actual_side, ln_start));
-					ll_actual_side = ln_start;
+					if (ln_end > vl_total_bytes) ln_end = vl_total_bytes;
+					setCell(ln_last_used_row, (int)ll_col_cnt, new OffsetStruct(ll_offset, ln_end));
+					ll_offset = ln_end;
 				}
 			}
 		}
