@@ -25,9 +25,9 @@ namespace VizBin {
       Name = "HexForm";
       Icon = io_mainform.Icon;
       io_txt_box.Dock = System.Windows.Forms.DockStyle.Fill;
-      FontFamily ao_family = new FontFamily("Courier New");
+      FontFamily o_family = new FontFamily("Courier New");
       // A fixed-width font keeps the hex and ASCII columns lined up.
-      Font ao_font = new Font(ao_family, 24, FontStyle.Regular);
+      Font o_font = new Font(o_family, 24, FontStyle.Regular);
       // Set various options
       io_txt_box.Enabled = true;
       io_txt_box.ReadOnly = true;
@@ -37,7 +37,7 @@ namespace VizBin {
       io_txt_box.TextAlign = HorizontalAlignment.Left;
       Controls.Add(io_txt_box);
       io_txt_box.BackColor = Color.White;
-      io_txt_box.Font = ao_font;
+      io_txt_box.Font = o_font;
 
 
     }

@@ -37,8 +37,8 @@ namespace VizBin {
       Name = "SearchForm";
       Icon = io_mainform.Icon;
       io_txt_box.Dock = System.Windows.Forms.DockStyle.Fill;
-      FontFamily ao_family = new FontFamily("Times New Roman");
-      Font ao_font = new Font(ao_family, 12, FontStyle.Regular);
+      FontFamily o_family = new FontFamily("Times New Roman");
+      Font o_font = new Font(o_family, 12, FontStyle.Regular);
       // Set various options
       io_txt_box.Enabled = true;
       io_txt_box.ReadOnly = false;
@@ -47,7 +47,7 @@ namespace VizBin {
       io_txt_box.BorderStyle = BorderStyle.Fixed3D;
       io_txt_box.TextAlign = HorizontalAlignment.Left;
       io_txt_box.BackColor = Color.White;
-      io_txt_box.Font = ao_font;
+      io_txt_box.Font = o_font;
       // Width is the form's current width at this point in the constructor.
       io_txt_box.Width = Width;
 
@@ -59,7 +59,7 @@ namespace VizBin {
       io_txt_results.BorderStyle = BorderStyle.Fixed3D;
       io_txt_results.TextAlign = HorizontalAlignment.Left;
       io_txt_results.BackColor = Color.White;
-      io_txt_results.Font = ao_font;
+      io_txt_results.Font = o_font;
       io_txt_results.Width = Width;
 
       AutoSize = true;
