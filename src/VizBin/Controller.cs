@@ -178,7 +178,7 @@ namespace VizBin
             {
                 throw new ArgumentException("base class type is null");
             }
-            ICollection<Type> list = new List<Type>();
+            ICollection<Type> lo_return = new List<Type>();
             Type[] types = asm.GetTypes();
             for (int i = 0; i < types.Length; i = checked(i + 1))
             {
@@ -187,10 +187,10 @@ namespace VizBin
                 // Invoke.
                 if (type.IsSubclassOf(baseclassType))
                 {
-                    list.Add(type);
+                    lo_return.Add(type);
                 }
             }
-            return list;
+            return lo_return;
         }
 
         /// <summary>
@@ -799,10 +799,10 @@ namespace VizBin
         {
             // Blank text is replaced so the box is never empty. The console still gets the
             // original message, even if it is null.
-            string text = (vs_message != null && vs_message.Trim().Length > 0) ? vs_message : "<Missing Text>";
+            string s_message = (vs_message != null && vs_message.Trim().Length > 0) ? vs_message : "<Missing Text>";
             string s_title = (vs_title != null && vs_title.Trim().Length > 0) ? vs_title : "";
             Console.WriteLine(vs_message);
-            return MessageBox.Show(text, "Binary Visualizer - " + s_title, vo_buttons);
+            return MessageBox.Show(s_message, "Binary Visualizer - " + s_title, vo_buttons);
         }
 
         internal static string getFileNameFromUser(bool vb_file_exists)
