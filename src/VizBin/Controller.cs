@@ -780,14 +780,14 @@ namespace VizBin
             {
                 throw new ArgumentException("Message to display cannot be null");
             }
-            StringBuilder stringBuilder = new StringBuilder(vs_message);
-            stringBuilder.Append('\n');
-            stringBuilder.Append(vo_e.Message);
-            stringBuilder.Append('\n');
-            stringBuilder.Append(vo_e.Data);
-            stringBuilder.Append('\n');
-            stringBuilder.Append(vo_e.StackTrace);
-            Controller.displayErrorMessage(stringBuilder.ToString());
+            StringBuilder lo_sb = new StringBuilder(vs_message);
+            lo_sb.Append('\n');
+            lo_sb.Append(vo_e.Message);
+            lo_sb.Append('\n');
+            lo_sb.Append(vo_e.Data);
+            lo_sb.Append('\n');
+            lo_sb.Append(vo_e.StackTrace);
+            Controller.displayErrorMessage(lo_sb.ToString());
         }
 
         internal static void displayErrorMessage(string vs_message)
